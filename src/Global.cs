@@ -393,7 +393,7 @@ namespace ObtaNex
 		{
 			get
 			{
-				return System.IO.Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().GetName().CodeBase); 
+				return System.IO.Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().Location); 
 			}
 		}
 		

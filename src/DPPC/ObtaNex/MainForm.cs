@@ -958,7 +958,7 @@ namespace ObtaNex
 
 		public static string theLocation 
 		{
-			get{return Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetName().CodeBase);}
+			get{return Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);}
 		}
 
 		private void m_GoalGauge_OpenInputPanel(object sender, EventArgs e)
