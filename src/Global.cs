@@ -65,6 +65,12 @@ namespace ObtaNex
 		/// <summary>Daily summary object</summary>
 		private static DailyData m_ddata = new DailyData();
 
+		/// <summary>Weight unit by the setting Metric</summary>
+		public static string wtUnit
+		{
+			get { return Settings.GetBool("Metric") ? "kg" : "lbs"; }
+		}
+
 		/// <summary>Singleton settings accessor</summary>
 		public static Settings Settings { get { return m_settings; } }
 		

@@ -29,18 +29,18 @@ namespace ObtaNex
             public static Color BorderColor = Color.LightSteelBlue;
             public static Rectangle SyncButton = new Rectangle(190, 25, 17, 17);
 
-            public static Rectangle CounterAButton = new Rectangle(234, 24, 58, 12);
-            public static Rectangle CounterBButton = new Rectangle(341, 24, 58, 12);
-            public static Rectangle CounterCButton = new Rectangle(234, 166, 58, 12);
-            public static Rectangle CounterDButton = new Rectangle(341, 166, 58, 12);
+            public static Rectangle CounterAButton = new Rectangle(176, 62, 58, 12);
+            public static Rectangle CounterBButton = new Rectangle(176, 100, 58, 12);
+            public static Rectangle CounterCButton = new Rectangle(176, 138, 58, 12);
+            public static Rectangle CounterDButton = new Rectangle(176, 176, 58, 12);
 
-            public static Rectangle WeightBox = new Rectangle(221, 109, 62, 17);
+            public static Rectangle WeightBox = new Rectangle(172, 109, 62, 17);
             public static string lblWeight = "Weight  " + Global.wtUnit; 
             public static Rectangle HeartRateBox = new Rectangle(192, 154, 30, 17);
             public static string lblHeartRate = "HR";
-            public static Rectangle SleepBox = new Rectangle(267, 154, 31, 17);
+            public static Rectangle SleepBox = new Rectangle(192, 190, 31, 17);
             public static string lblSleep = "Sleep";
-            public static Rectangle BFBox = new Rectangle(142, 180, 31, 17);
+            public static Rectangle BFBox = new Rectangle(192, 226, 31, 17);
             public static string lblBF = "A.Fat";
             
             public static string lblBio = "Today's Bio";
@@ -48,9 +48,44 @@ namespace ObtaNex
 
             public static Rectangle DateRangeBox = new Rectangle(7, 234, 63, 13);
             public static Rectangle ChartTypeBox = new Rectangle(101, 234, 71, 13);
-            public static Rectangle ChartingArea = new Rectangle(-1, 250, 177, 82);
+            public static Rectangle ChartingArea = new Rectangle(-1, 50, 177, 180);
 
             public static Rectangle SummaryRangeBox = new Rectangle(42, 245, 83, 17);
+
+            /// <summary>Tabs of the gauge</summary>
+            public class Mode
+            {
+                public const int TODAY = 0;
+                public const int CHART = 1;
+                public const int SUMMARY = 2;
+            }
+
+            /// <summary>Pages of the Today tab's strip</summary>
+            public class ModeState
+            {
+                public const int BIOMETRIC = 0;
+                public const int COUNTERS = 1;
+            }
+
+            /// <summary>Entries of the chart range combo</summary>
+            public enum DateType
+            {
+                WEEK,
+                BIWEEK,
+                MONTH,
+                QUARTER,
+                QUAR_HALF,
+                YEAR
+            }
+
+            /// <summary>Entries of the chart type combo; body fat is drawn with the weight chart and has no entry</summary>
+            public enum ChartDisplayType
+            {
+                WEIGHT = 0,
+                CAL_INTAKE = 1,
+                MACRO_NUTRIENTS = 8,
+                BODY_FAT = 12
+            }
         }
 
         public enum ChartData
@@ -201,9 +236,9 @@ namespace ObtaNex
 
         private void OnTodayDayPickerCloseUp(object sender, System.EventArgs e)
         {
-            if (bg != null)
+            if (DateCloseUp != null)
             {
-                bg(this, System.EventArgs.Empty);
+                DateCloseUp(this, System.EventArgs.Empty);
             }
             Invalidate();
         }
@@ -212,9 +247,9 @@ namespace ObtaNex
         {
             Global.TodayDate = Value;
             LoadGraphData();
-            if (bf != null)
+            if (DateChanged != null)
             {
-                bf(this, e);
+                DateChanged(this, e);
             }
         }
 
@@ -321,65 +356,65 @@ namespace ObtaNex
 
         private void txtWeight_Click(object sender, System.EventArgs e)
         {
-            if (bi != null)
+            if (OpenInputPanel != null)
             {
-                bi(this, e);
+                OpenInputPanel(this, e);
             }
         }
 
         private void txtHeartRate_Click(object sender, System.EventArgs e)
         {
-            if (bi != null)
+            if (OpenInputPanel != null)
             {
-                bi(this, e);
+                OpenInputPanel(this, e);
             }
         }
 
         private void txtSleep_Click(object sender, System.EventArgs e)
         {
-            if (bi != null)
+            if (OpenInputPanel != null)
             {
-                bi(this, e);
+                OpenInputPanel(this, e);
             }
         }
 
         private void txtBF_Click(object sender, System.EventArgs e)
         {
-            if (bi != null)
+            if (OpenInputPanel != null)
             {
-                bi(this, e);
+                OpenInputPanel(this, e);
             }
         }
 
         private void txtWeight_LostFocus(object sender, EventArgs e)
         {
-            if (bj != null)
+            if (CloseInputPanel != null)
             {
-                bj(this, e);
+                CloseInputPanel(this, e);
             }
         }
 
         private void txtHeartRate_LostFocus(object sender, EventArgs e)
         {
-            if (bj != null)
+            if (CloseInputPanel != null)
             {
-                bj(this, e);
+                CloseInputPanel(this, e);
             }
         }
 
         private void txtSleep_LostFocus(object sender, EventArgs e)
         {
-            if (bj != null)
+            if (CloseInputPanel != null)
             {
-                bj(this, e);
+                CloseInputPanel(this, e);
             }
         }
 
         private void txtBF_LostFocus(object sender, EventArgs e)
         {
-            if (bj != null)
+            if (CloseInputPanel != null)
             {
-                bj(this, e);
+                CloseInputPanel(this, e);
             }
         }
     }

@@ -49,6 +49,7 @@ public partial class GoalGauge : System.Windows.Forms.Control
   private bool m_loadingGraphData;
   private bool m_GraphDataLoaded = false;
   private bool m_ChartDataLoaded = false;
+  private System.Data.DataSet m_chartDataDS;
   private double [ , ] m_chartData = new double[ 16,367 ];
   private string [ , ] m_chartLabels = new string[ 16,367 ];
   private ImageAttributes m_BmpAttributes;
@@ -366,6 +367,21 @@ public partial class GoalGauge : System.Windows.Forms.Control
     InitCboDateRange();
     InitCboChartType();
     InitCboSummaryRange();
+
+    for (int i = 0; i < 3; i++)
+      m_rcModeButton[i] = new Rectangle(TabCol[i], 0, 80, 18);
+    m_rcModeStateButton[0] = new Rectangle(Const.blind.X, Const.blind.Y, 30, 20);
+    m_rcModeStateButton[1] = new Rectangle(Const.blind.X + 30, Const.blind.Y, 60, 20);
+  }
+
+  /// <summary>Creates the off-screen bitmap of the control's size and its graphics</summary>
+  private void CreateMemoryBitmap()
+  {
+    if (m_bmp == null || m_bmp.Width != Width || m_bmp.Height != Height)
+    {
+      m_bmp = new Bitmap(Width, Height);
+      m_graphics = Graphics.FromImage(m_bmp);
+    }
   }
 }
 }

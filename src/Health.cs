@@ -49,7 +49,7 @@ namespace ObtaNex
 				double WCalcHelper;
 				double HCalcHelper;
 				double ACalcHelper;
-				if (Global.ActiveUser.Gender == "male")
+				if (Global.ActiveUser.Gender.ToLower() == "male")
 				{
 					// male
 					WCalcHelper = (m_tmpW * 13.7516);

@@ -954,7 +954,7 @@ namespace ObtaNex
             txtBF.GotFocus += new EventHandler(txtBF_Click);
             txtBF.LostFocus += new EventHandler(txtBF_LostFocus);
             this.Controls.Add(txtBF);
-            txtBF.TextChanged += new EventHandler(txtSleep_TextChanged);
+            txtBF.TextChanged += new EventHandler(txtBF_TextChanged);
             txtBF.Visible = false;
             txtBF.Text = Global.Counters.BFat.ToString();
         }

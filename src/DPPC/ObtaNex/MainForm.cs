@@ -213,7 +213,6 @@ namespace ObtaNex
 			this.menuDBData.MenuItems.Add(this.menuDBImport);
 			this.menuDBData.MenuItems.Add(this.menuDBExport);
 			this.menuDBData.Text = "Data";
-			this.menuDBData.Click += new System.EventHandler(this.menuDBImport_Click);
 			// 
 			// menuDBImport
 			// 
@@ -350,6 +349,7 @@ namespace ObtaNex
 			this.ControlBox = true;
 			this.Visible = true;
 			this.MinimizeBox = true;
+			this.ClientSize = new System.Drawing.Size(234, 270);
 			LoadSettings();
 			UpdateApp();
 
@@ -772,8 +772,8 @@ namespace ObtaNex
 		{
 			if (MessageBox.Show("Are You Sure?, This will delete your food log entries!","Delete?",MessageBoxButtons.YesNo,MessageBoxIcon.Warning, MessageBoxDefaultButton.Button2) == DialogResult.Yes)
 			{
-				m_GoalGauge.LoadGraphData();
 				Global.Data.Local.DeleteFoodLog();
+				m_GoalGauge.LoadGraphData();
 				m_GoalGauge.Refresh();
 			}		
 		}

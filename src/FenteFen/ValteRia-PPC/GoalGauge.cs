@@ -30,10 +30,10 @@ namespace ObtaNex {
                 }
                 this.m_TodayDayPicker.Display(!this.m_TodayDayPicker.Visible, 10, 25, this.BackColor, this.ForeColor);
                 if (this.m_TodayDayPicker.Visible) {
-                  if (bh != null) bh(this, EventArgs.Empty);
+                  if (DateDropDown != null) DateDropDown(this, EventArgs.Empty);
                 }
                 if (!this.m_TodayDayPicker.Visible) {
-                  if (bg != null) bg(this, EventArgs.Empty);
+                  if (DateCloseUp != null) DateCloseUp(this, EventArgs.Empty);
                 }
               }
               else {
@@ -127,13 +127,13 @@ namespace ObtaNex {
               break;
           }
           if (Const.FoodButton.Contains(e.X, e.Y)) {
-            if (bc != null) bc(this, EventArgs.Empty);
+            if (FoodButtonClicked != null) FoodButtonClicked(this, EventArgs.Empty);
           }
           if (Const.ActivityButton.Contains(e.X, e.Y)) {
-            if (bd != null) bd(this, EventArgs.Empty);
+            if (ActivityButtonClicked != null) ActivityButtonClicked(this, EventArgs.Empty);
           }
           if (Const.OnlineButton.Contains(e.X, e.Y)) {
-            if (be != null) be(this, EventArgs.Empty);
+            if (OnlineButtonClicked != null) OnlineButtonClicked(this, EventArgs.Empty);
           }
           Invalidate();
           break;
@@ -203,7 +203,7 @@ namespace ObtaNex {
     private void GetGraphData(object val) {
       while (this.m_loadingGraphData) {
         try {
-          // wait for database to be free
+          // wait for database to OnlineButtonClicked free
           while (Global.Data.Local.DatabaseBusy || Global.Data.Local.m_con.State == ConnectionState.Connecting || Global.Data.Local.m_con.State == ConnectionState.Executing || Global.Data.Local.m_con.State == ConnectionState.Fetching) {
             Thread.Sleep(1000);
           }

@@ -1,0 +1,64 @@
+using System;
+using System.Collections.Generic;
+using System.Windows.Forms;
+
+namespace ObtaNex.Tests
+{
+	/// <summary>Answers the modal dialogs that an action opens, by clicking the buttons of the given captions in turn</summary>
+	public static class Dialogs
+	{
+		public static void Answer(Action action, params string[] captions)
+		{
+			Queue<string> answers = new Queue<string>(captions);
+			Timer timer = new Timer();
+			timer.Interval = 100;
+			timer.Tick += delegate
+			{
+				foreach (Form form in Application.OpenForms)
+				{
+					if (form.Modal && answers.Count > 0)
+					{
+						Button button = Find(form, answers.Peek());
+						if (button != null)
+						{
+							answers.Dequeue();
+							button.PerformClick();
+							return;
+						}
+					}
+				}
+			};
+			timer.Start();
+			try { action(); }
+			finally { timer.Stop(); timer.Dispose(); }
+		}
+
+		private static Button Find(Control parent, string caption)
+		{
+			foreach (Control c in parent.Controls)
+			{
+				if (c is Button && c.Text.Replace("&", "") == caption)
+					return (Button)c;
+				Button inner = Find(c, caption);
+				if (inner != null)
+					return inner;
+			}
+			return null;
+		}
+
+		/// <summary>Clicks the menu item found by its captions from the main menu down</summary>
+		public static void ClickMenu(Form form, params string[] path)
+		{
+			System.Windows.Forms.Menu menu = form.Menu;
+			foreach (string caption in path)
+			{
+				MenuItem found = null;
+				foreach (MenuItem item in menu.MenuItems)
+					if (item.Text == caption)
+						found = item;
+				menu = found;
+			}
+			((MenuItem)menu).PerformClick();
+		}
+	}
+}
