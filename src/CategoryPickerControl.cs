@@ -325,7 +325,7 @@ namespace ObtaNex
 		//**************************************************
 		void RecalcScrollBar()
 		{
-			m_scrollBar.Maximum = m_list.Count-2;
+			m_scrollBar.Maximum = Math.Max(m_list.Count - 2, 0);
 			m_scrollBar.LargeChange = Math.Max(m_visibleCount - 1, 1);
 			m_scrollBar.Enabled = m_visibleCount < m_list.Count;
 			m_scrollBar.Value = m_scrollValue;

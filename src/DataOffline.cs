@@ -34,7 +34,7 @@ namespace ObtaNex
 		}
 
 		/// <summary>FoodDefs column that holds the given unit or reserve type</summary>
-		private static string FoodColumn(string type)
+		public static string FoodColumn(string type)
 		{
 			switch (type.ToLower())
 			{
@@ -132,7 +132,7 @@ namespace ObtaNex
 		public DataSet GetFoodLog(DateTime LogDate)
 		{
 			return m_local.Query("FoodLog", "SELECT FoodLog.*, FoodDefs.FdName, FoodDefs.FdDesc, FoodDefs.FdUnits, FoodDefs.Cal, FoodDefs.Fat, FoodDefs.Carb, " +
-				"FoodDefs.Protein, FoodDefs.Sodium, FoodDefs.Fib FROM FoodLog INNER JOIN FoodDefs ON FoodLog.FoodID = FoodDefs.FoodID " +
+				"FoodDefs.Protein, FoodDefs.Sodium, FoodDefs.Fib, FoodDefs.GmWt, FoodDefs.GmWtDesc FROM FoodLog INNER JOIN FoodDefs ON FoodLog.FoodID = FoodDefs.FoodID " +
 				"WHERE FoodLog.IsDeleted=0 AND FoodLog.UserID=@p0 AND FoodLog.LogDate=@p1 ORDER BY FoodLog.MealID, FoodLog.DateCreated", UserID, LogDate.Date).DataSet;
 		}
 

@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using System.Data;
 using System.Data.SqlServerCe;
 
-using com.teldario.NC.Base;
 
 namespace ObtaNex
 {

@@ -190,6 +190,9 @@ namespace ObtaNex
             m_fontMedium = new Font(Const.FontName, Const.MediumFontSize, FontStyle.Bold);
             m_brushText = new SolidBrush(this.ForeColor);
             m_brushWhiteText = new SolidBrush(Const.WhiteColor);
+            m_brushHdrText = new SolidBrush(Const.ForeColor);
+            m_iconAttributes = new ImageAttributes();
+            m_iconAttributes.SetColorKey(Const.WhiteColor, Const.WhiteColor);
 
         }
 

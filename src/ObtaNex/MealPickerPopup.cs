@@ -191,7 +191,7 @@ namespace ObtaNex
 
             int iHit = HitTest(e.X, e.Y);
 
-            if (iHit != m_selItem)
+            if (iHit != -1 && iHit != m_selItem)
             {
                 m_selItem = iHit;
 

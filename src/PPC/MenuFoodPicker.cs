@@ -43,11 +43,11 @@ namespace ObtaNex
 
 			public static Rectangle GoSearchButton = new Rectangle(135, 24, 30, 18);
 
-			public static Rectangle AddFoodButton = new Rectangle(92, 20, 49, 35);
+			public static Rectangle AddFoodButton = new Rectangle(152, 20, 49, 35);
 			public static Rectangle NewFoodButton = new Rectangle(143, 20, 49, 35);
 
 			public static Rectangle NewMenuButton = new Rectangle(143, 18, 15 + 17, 17);
-			public static Rectangle EditMenuButton = new Rectangle(158, 18, 17, 17);
+			public static Rectangle EditMenuButton = new Rectangle(177, 18, 32, 17);
 			
 			public static int DropDownButtonSize = 35;
 
@@ -929,6 +929,7 @@ namespace ObtaNex
 					fractions.Add("3/4", 0.75);
 					fractions.Add("1/4", 0.25);
 			
+					m_qtyBox.SelectedIndex = -1;
 					m_qtyBox.Items.Clear();
 			
 					PortionPercent item;

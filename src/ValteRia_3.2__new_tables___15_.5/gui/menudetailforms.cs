@@ -395,6 +395,7 @@ namespace ObtaNex
 
 				m_progress.NextPosition("Updating Menu list...");
 				OnDataChanged(EventArgs.Empty);
+				Global.MenuDetailDataChanged = true;
 
 				m_progress.NextPosition("Complete");
 				m_progress.Close();
