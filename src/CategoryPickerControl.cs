@@ -162,8 +162,7 @@ namespace ObtaNex
 		{
 			get
 			{
-				CategoryPickerItem Item = m_list[m_selItem] as CategoryPickerItem;
-				return Item.CategoryID;
+				return SelectedItem.CategoryID;
 			}
 		}
 

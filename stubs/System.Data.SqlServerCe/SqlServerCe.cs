@@ -43,9 +43,10 @@ namespace System.Data.SqlServerCe
 	{
 		internal SqliteConnection m_con;
 
+		/// <summary>Connection to an existing database file: as with SQL CE, a missing file is not created</summary>
 		public SqlCeConnection(string connectionString)
 		{
-			m_con = new SqliteConnection(connectionString);
+			m_con = new SqliteConnection(connectionString + ";FailIfMissing=True");
 		}
 
 		public ConnectionState State { get { return m_con.State; } }

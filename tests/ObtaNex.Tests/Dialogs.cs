@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Reflection;
 using System.Windows.Forms;
 
 namespace ObtaNex.Tests
@@ -44,6 +45,25 @@ namespace ObtaNex.Tests
 					return inner;
 			}
 			return null;
+		}
+
+		/// <summary>A tap of the stylus on a control, after it has painted its layout</summary>
+		public static void Tap(Control control, int x, int y)
+		{
+			control.Refresh();
+			typeof(Control).GetMethod("OnMouseDown", BindingFlags.NonPublic | BindingFlags.Instance)
+				.Invoke(control, new object[] { new MouseEventArgs(MouseButtons.Left, 1, x, y, 0) });
+		}
+
+		/// <summary>A private field of a form or control</summary>
+		public static T Field<T>(object owner, string name)
+		{
+			for (Type type = owner.GetType(); ; type = type.BaseType)
+			{
+				FieldInfo field = type.GetField(name, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance);
+				if (field != null)
+					return (T)field.GetValue(owner);
+			}
 		}
 
 		/// <summary>Clicks the menu item found by its captions from the main menu down</summary>
