@@ -462,7 +462,7 @@ namespace ObtaNex
 			for(int i = 0; i < m_visibleCount; i++)
 			{
 				itemInd = i + m_topItem;
-				if (itemInd >= m_list.Count + 1)
+				if (itemInd >= m_list.Count)
 				{
 					return -1;
 				}

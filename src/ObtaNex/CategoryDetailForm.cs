@@ -251,6 +251,7 @@ namespace ObtaNex
 
 				m_progress.NextPosition("Updating Category list...");
 				OnDataChanged(EventArgs.Empty);
+				Global.CategoryDetailDataChanged = true;
 
 				m_progress.NextPosition("Complete");
 				m_progress.Close();

@@ -16,33 +16,33 @@ namespace ObtaNex
 			public const float MediumFontSize = 9;
 			public const float MediumlblFontSize = 6;
 
-			static public Size DropArrowSize;
+			static public Size DropArrowSize = new Size(8, 4);
 
-			static public Point CategoryModeButtonLoc;
-			static public Point ActivityModeButtonLoc;
-			static public Point QtyModeButtonLoc;
+			static public Point CategoryModeButtonLoc = new Point(13, 3);
+			static public Point ActivityModeButtonLoc = new Point(78, 3);
+			static public Point QtyModeButtonLoc = new Point(143, 3);
 
-			static public Size CategoryModeButtonSize;
-			static public Size ActivityModeButtonSize;
-			static public Size QtyModeButtonSize;
+			static public Size CategoryModeButtonSize = new Size(60, 15);
+			static public Size ActivityModeButtonSize = new Size(60, 15);
+			static public Size QtyModeButtonSize = new Size(60, 15);
 
-			static public Rectangle CategoryButton;
-			static public Rectangle ActivityButton;
-			static public Rectangle ActivityDetailsButton;
-			static public Rectangle AddActivityButton;
-			static public Rectangle NewActivityButton;
-			static public Rectangle AddToLogButton;
-			static public Rectangle NewCategoryButton;
-			static public Rectangle EditCategoryButton;
+			static public Rectangle CategoryButton = new Rectangle(9, 18, 131, 17);
+			static public Rectangle ActivityButton = new Rectangle(9, 20, 131, 32);
+			static public Rectangle ActivityDetailsButton = new Rectangle(9, 20, 178, 32);
+			static public Rectangle AddActivityButton = new Rectangle(152, 20, 49, 35);
+			static public Rectangle NewActivityButton = new Rectangle(143, 20, 49, 35);
+			static public Rectangle AddToLogButton = new Rectangle(190, 20, 45, 35);
+			static public Rectangle NewCategoryButton = new Rectangle(143, 18, 32, 17);
+			static public Rectangle EditCategoryButton = new Rectangle(177, 18, 32, 17);
 
-			static public int DropDownButtonSize;
-			static public int varaBoxCol;
-			static public int varbBoxSize;
+			static public int DropDownButtonSize = 35;
+			static public int varaBoxCol = 50;
+			static public int varbBoxSize = 100;
 			
-			static public int DescriptionTextLimit;
+			static public int DescriptionTextLimit = 35;
 
-			static public string[] TabName;
-			static public int[] TabCol;
+			static public string[] TabName = new string[] {"Category", "Activity", "Duration"};
+			static public int[] TabCol = new int[] {12, 77, 142};
 		}
 
 		private Bitmap m_bmp = null;

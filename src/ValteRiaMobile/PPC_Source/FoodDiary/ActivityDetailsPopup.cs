@@ -31,38 +31,38 @@ namespace ObtaNex
             public const int ControlWidth = 185;
             public const int ControlHeight = 140;
 
-            public static Color ForeColor;
-            public static Color HeaderColor;
+            public static Color ForeColor = Color.Black;
+            public static Color HeaderColor = Color.White;
 
-            public static Color BackColor;
-            public static Color LabelColor;
-            public static Color ValueColor;
-            public static Color EvenColor;
-            public static Color OddColor;
+            public static Color BackColor = Color.FromArgb(102, 51, 153);
+            public static Color LabelColor = Color.Black;
+            public static Color ValueColor = Color.Navy;
+            public static Color EvenColor = Color.FromArgb(230, 230, 250);
+            public static Color OddColor = Color.FromArgb(216, 191, 216);
 
 
-            public static int headersize;
-            public static int rowsize;
+            public static int headersize = 20;
+            public static int rowsize = 20;
 
-            public static Size IconSize;
+            public static Size IconSize = new Size(16, 16);
 
-            public static string GeneralPrefix;
-            public static string intensityPrefix;
-            public static string hrPrefix;
-            public static string durPrefix;
-            public static string calPrefix;
+            public static string GeneralPrefix = "Activity Details";
+            public static string intensityPrefix = "Intensity: ";
+            public static string hrPrefix = "HR: ";
+            public static string durPrefix = "Time: ";
+            public static string calPrefix = "Cals: ";
 
-            public static string setsPrefix;
-            public static string repsPrefix;
-            public static string ImpPrefix;
-            public static string MetPrefix;
+            public static string setsPrefix = "Sets: ";
+            public static string repsPrefix = "Reps: ";
+            public static string ImpPrefix = "Lbs: ";
+            public static string MetPrefix = "Kg: ";
 
-            public static string lapsPrefix;
-            public static string distPrefix;
-            public static string ImpDPrefix;
-            public static string MetDPrefix;
-            public static string ImpSPrefix;
-            public static string MetSPrefix;
+            public static string lapsPrefix = "Laps: ";
+            public static string distPrefix = "Dist: ";
+            public static string ImpDPrefix = "Miles: ";
+            public static string MetDPrefix = "Km: ";
+            public static string ImpSPrefix = "Mph: ";
+            public static string MetSPrefix = "Km/h: ";
 
             public static Rectangle HRUpDownBox = new Rectangle(85, 62, 30, 16);
             public static Rectangle DurationUpDownBox = new Rectangle(150, 62, 30, 16);
@@ -78,9 +78,9 @@ namespace ObtaNex
 
             public static Rectangle IntensityBox = new Rectangle(85, 80, 30, 16);
 
-            public static Color FrameColor;
-            public static Color SelForeColor;
-            public static Color WhiteColor;
+            public static Color FrameColor = Color.Purple;
+            public static Color SelForeColor = SystemColors.HighlightText;
+            public static Color WhiteColor = Color.White;
 		}
 		#endregion
 
@@ -177,8 +177,11 @@ namespace ObtaNex
 			set
 			{
 				m_VarA = value;
-                m_SetsUpDown.Value = (decimal)value;
-                m_LapsUpDown.Value = (decimal)value;
+                if (value > 0)
+                {
+                    m_SetsUpDown.Value = (decimal)value;
+                    m_LapsUpDown.Value = (decimal)value;
+                }
 			}
 		}
 
