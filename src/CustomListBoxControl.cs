@@ -319,6 +319,7 @@ namespace ObtaNex
 		{
 			m_list.Clear();
 			m_selItem = -1;
+			m_scrollValue = 0;
 			m_scrollDirty = true;
 			Invalidate();
 		}

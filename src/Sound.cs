@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Media;
+using System.Threading;
 
 namespace ObtaNex
 {
@@ -11,6 +12,9 @@ namespace ObtaNex
 	{
 		private SoundPlayer m_player;
 
+		/// <summary>Sounds play one after another: the audio device is opened by one sound at a time</summary>
+		private static object m_device = new object();
+
 		public Sound(Stream wav)
 		{
 			m_player = new SoundPlayer(wav);
@@ -19,7 +23,13 @@ namespace ObtaNex
 		/// <summary>Plays the sound without waiting for it to end</summary>
 		public void Play()
 		{
-			m_player.Play();
+			ThreadPool.QueueUserWorkItem(delegate
+			{
+				lock (m_device)
+				{
+					m_player.PlaySync();
+				}
+			});
 		}
 	}
 }

@@ -498,6 +498,7 @@ namespace ObtaNex
             0});
 			this.udnRHeartRate.ReadOnly = true;
 			this.udnRHeartRate.Size = new System.Drawing.Size(80, 20);
+			this.udnRHeartRate.ValueChanged += new System.EventHandler(this.udnRHeartRate_ValueChanged);
 			this.udnRHeartRate.Value = new decimal(new int[] {
             10,
             0,

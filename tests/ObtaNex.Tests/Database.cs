@@ -15,6 +15,8 @@ namespace ObtaNex.Tests
 			Global.Data.Local.Close();
 			File.Delete(LocalStorage.FileName);
 			File.Delete(Path.Combine(Global.AppPath, "ObtaNex.exe.config"));
+			for (int i = 0; i < SettingDefaults.Values.GetLength(0); i++)
+				Global.Settings.SetValue(SettingDefaults.Values[i, 0], SettingDefaults.Values[i, 1]);
 			App.CreateDatabase();
 			Global.ActiveUser.Clear();
 			Global.ActiveUser.FullName = "Test User";

@@ -55,6 +55,12 @@ namespace ObtaNex.Tests
 				.Invoke(control, new object[] { new MouseEventArgs(MouseButtons.Left, 1, x, y, 0) });
 		}
 
+		/// <summary>A click on a control, as the stylus raises it</summary>
+		public static void Click(Control control)
+		{
+			typeof(Control).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(control, new object[] { EventArgs.Empty });
+		}
+
 		/// <summary>A private field of a form or control</summary>
 		public static T Field<T>(object owner, string name)
 		{

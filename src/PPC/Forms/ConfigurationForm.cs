@@ -210,6 +210,7 @@ namespace ObtaNex
 			this.cbxFoodLogAutoAdv.Location = new System.Drawing.Point(16, 64);
 			this.cbxFoodLogAutoAdv.Size = new System.Drawing.Size(208, 20);
 			this.cbxFoodLogAutoAdv.Text = "Food Log Auto Advance Tabs";
+			this.cbxFoodLogAutoAdv.CheckStateChanged += new System.EventHandler(this.cbxFoodLogAutoAdv_CheckStateChanged);
 			// 
 			// chkActivityAutoAdv
 			// 
