@@ -673,7 +673,7 @@ namespace ObtaNex
             HttpWebRequest request;
             HttpWebResponse response = null;
 
-			string url = "http://www.microsoft.com/";
+			string url = Service.Url("");
 
 			bool returnVal = false;
 

@@ -32,6 +32,7 @@ namespace ObtaNex.Tests
 			timer.Start();
 			try { action(); }
 			finally { timer.Stop(); timer.Dispose(); }
+			Xunit.Assert.Empty(answers);
 		}
 
 		private static Button Find(Control parent, string caption)
