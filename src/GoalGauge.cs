@@ -368,8 +368,9 @@ public partial class GoalGauge : System.Windows.Forms.Control
     InitCboChartType();
     InitCboSummaryRange();
 
+    // each tab reaches to the next one; the last to the Online button drawn over its right
     for (int i = 0; i < 3; i++)
-      m_rcModeButton[i] = new Rectangle(TabCol[i], 0, 80, 18);
+      m_rcModeButton[i] = new Rectangle(TabCol[i], 0, ((i < 2) ? TabCol[i + 1] : Const.OnlineButton.X) - TabCol[i], 18);
     m_rcModeStateButton[0] = new Rectangle(Const.blind.X, Const.blind.Y, 30, 20);
     m_rcModeStateButton[1] = new Rectangle(Const.blind.X + 30, Const.blind.Y, 60, 20);
   }
