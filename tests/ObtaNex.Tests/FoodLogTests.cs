@@ -145,5 +145,47 @@ namespace ObtaNex.Tests
 			DataTable foods = Global.Data.Local.Query("FoodDefs", "SELECT * FROM FoodDefs WHERE FdName='Pear'");
 			Assert.Equal(m_menu, foods.Rows[0]["FdGrpID"]);
 		}
+			[Fact]
+		public void FoodIsEditedAndDeletedFromTheFoodPicker()
+		{
+			PickMenuAndFood();
+			Dialogs.Tap(m_picker, 20, 30);
+			Dialogs.Tap(m_picker.m_foodPicker, 20, 8);
+			Dialogs.Tap(m_picker.m_foodPicker, 199, 15);
+			Form detail = App.Stack.Top.This();
+			Assert.Equal("FoodDetailForm", detail.GetType().Name);
+			Dialogs.Field<TextBox>(detail, "textFoodName").Text = "Green Apple";
+			detail.Close();
+			Assert.Equal("Green Apple", Global.Data.GetFoodDetails("F1")["FdName"]);
+
+			Dialogs.Tap(m_picker, 60, 8);
+			Dialogs.Tap(m_picker, 20, 30);
+			Dialogs.Tap(m_picker.m_foodPicker, 20, 8);
+			Dialogs.Answer(delegate { Dialogs.Tap(m_picker.m_foodPicker, 199, 30); }, "Yes");
+			Assert.Equal(0, m_picker.m_foodPicker.Count);
+			Assert.Equal(1, Convert.ToInt32(Global.Data.GetFoodDetails("F1")["IsDeleted"]));
+		}
+
+		[Fact]
+		public void MenuIsDeletedAndAnotherPurged()
+		{
+			string other = Global.Data.AddMenu("Snacks", "Bites");
+			Global.Data.AddFood("F2", other, "Nuts", "", 1, 0, 0, 90, 3, 4, 0, 1, "handful");
+			Global.MenuDetailDataChanged = true;
+			m_form.UpdateData();
+			foreach (string menu in new string[] { "Delete", "Purge" })
+			{
+				Dialogs.Tap(m_picker, 20, 25);
+				Dialogs.Tap(m_picker.m_menuPicker, 20, 8);
+				Dialogs.Tap(m_picker, 20, 8);
+				Dialogs.Answer(delegate { Dialogs.Tap(m_picker, 190, 25); }, "Yes");
+				Form detail = App.Stack.Top.This();
+				Assert.Equal("MenuDetailForm", detail.GetType().Name);
+				Dialogs.Answer(delegate { Dialogs.ClickMenu(detail, menu); }, "Yes");
+				Assert.Same(m_form, App.Stack.Top);
+			}
+			Assert.Empty(Global.Data.GetMenuList().Rows);
+			Assert.Equal(1, Global.Data.Local.Query("FoodGroups", "SELECT * FROM FoodGroups").Rows.Count);
+		}
 	}
 }
