@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Concurrent;
 using System.IO;
 using System.Media;
 using System.Threading;
@@ -12,8 +13,12 @@ namespace ObtaNex
 	{
 		private SoundPlayer m_player;
 
-		/// <summary>Sounds play one after another: the audio device is opened by one sound at a time</summary>
-		private static object m_device = new object();
+		/// <summary>Sounds waiting for the player thread; one that does not fit is not played</summary>
+		private static BlockingCollection<SoundPlayer> m_queue = new BlockingCollection<SoundPlayer>(8);
+
+		/// <summary>One background thread plays the sounds one after another, so that a sound device that
+		/// does not answer holds up neither the forms nor the thread pool</summary>
+		private static Thread m_thread;
 
 		public Sound(Stream wav)
 		{
@@ -23,13 +28,20 @@ namespace ObtaNex
 		/// <summary>Plays the sound without waiting for it to end</summary>
 		public void Play()
 		{
-			ThreadPool.QueueUserWorkItem(delegate
+			lock (m_queue)
 			{
-				lock (m_device)
+				if (m_thread == null)
 				{
-					m_player.PlaySync();
+					m_thread = new Thread(delegate()
+					{
+						foreach (SoundPlayer player in m_queue.GetConsumingEnumerable())
+							player.PlaySync();
+					});
+					m_thread.IsBackground = true;
+					m_thread.Start();
 				}
-			});
+			}
+			m_queue.TryAdd(m_player);
 		}
 	}
 }
