@@ -48,31 +48,31 @@ namespace ObtaNex
 			}
 		}
 
-		/// <summary>Sum of a food column times quantity over the active user's food log between two dates</summary>
-		private double SumFood(string column, DateTime startDT, DateTime endDT)
+		/// <summary>Value of a SUM query, 0 when it has no rows to add</summary>
+		private double Sum(string sql, params object[] args)
 		{
-			object sum = m_local.Query("Used", "SELECT SUM(FoodDefs." + column + " * FoodLog.Qty) FROM FoodLog INNER JOIN FoodDefs ON FoodLog.FoodID = FoodDefs.FoodID " +
-				"WHERE FoodLog.IsDeleted=0 AND FoodLog.UserID=@p0 AND FoodLog.LogDate BETWEEN @p1 AND @p2", UserID, startDT.Date, endDT.Date).Rows[0][0];
+			object sum = m_local.Query("Used", sql, args).Rows[0][0];
 			return sum == DBNull.Value ? 0 : Convert.ToDouble(sum);
 		}
 
-		/// <summary>Calories burned in the active user's activity log between two dates</summary>
-		private double SumActivity(DateTime startDT, DateTime endDT)
+		/// <summary>Sum of a food column times quantity over the active user's food log between two dates</summary>
+		private double SumFood(string column, DateTime startDT, DateTime endDT)
 		{
-			object sum = m_local.Query("Used", "SELECT SUM(Calories) FROM ActivityLog WHERE IsDeleted=0 AND UserID=@p0 AND LogDate BETWEEN @p1 AND @p2",
-				UserID, startDT.Date, endDT.Date).Rows[0][0];
-			return sum == DBNull.Value ? 0 : Convert.ToDouble(sum);
+			return Sum("SELECT SUM(FoodDefs." + column + " * FoodLog.Qty) FROM FoodLog INNER JOIN FoodDefs ON FoodLog.FoodID = FoodDefs.FoodID " +
+				"WHERE FoodLog.IsDeleted=0 AND FoodLog.UserID=@p0 AND FoodLog.LogDate BETWEEN @p1 AND @p2", UserID, startDT.Date, endDT.Date);
 		}
 
 		/// <summary>Food eaten less activity, in the given type; calories burned count as units through Health</summary>
 		private double Used(string type, DateTime startDT, DateTime endDT)
 		{
-			double burned = SumActivity(startDT, endDT);
-			if (FoodColumn(type) == "FdUnits")
+			string column = FoodColumn(type);
+			double burned = Sum("SELECT SUM(Calories) FROM ActivityLog WHERE IsDeleted=0 AND UserID=@p0 AND LogDate BETWEEN @p1 AND @p2",
+				UserID, startDT.Date, endDT.Date);
+			if (column == "FdUnits")
 				burned = Health.calcActivityUnits(burned);
-			else if (FoodColumn(type) != "Cal")
+			else if (column != "Cal")
 				burned = 0;
-			return SumFood(FoodColumn(type), startDT, endDT) - burned;
+			return SumFood(column, startDT, endDT) - burned;
 		}
 
 		public double GetUsedReserve(DateTime startDT, DateTime endDT)

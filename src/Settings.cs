@@ -32,18 +32,13 @@ namespace ObtaNex
 			}
 		}
 
-		private static string FileName
-		{
-			get { return Path.Combine(Global.AppPath, "ObtaNex.exe.config"); }
-		}
-
 		/// <summary>The appSettings element, read from the file when it is not loaded yet</summary>
 		private XmlElement AppSettings()
 		{
 			if (m_doc.DocumentElement == null)
 			{
-				if (File.Exists(FileName))
-					m_doc.Load(FileName);
+				if (File.Exists(MainForm.FileName))
+					m_doc.Load(MainForm.FileName);
 				else
 					m_doc.LoadXml("<configuration />");
 			}
@@ -98,7 +93,7 @@ namespace ObtaNex
 		private void Write()
 		{
 			AppSettings();
-			m_doc.Save(FileName);
+			m_doc.Save(MainForm.FileName);
 		}
 	}
 }

@@ -18,7 +18,16 @@ namespace ObtaNex
 
 		/// <summary>One background thread plays the sounds one after another, so that a sound device that
 		/// does not answer holds up neither the forms nor the thread pool</summary>
-		private static Thread m_thread;
+		static Sound()
+		{
+			Thread player = new Thread(delegate()
+			{
+				foreach (SoundPlayer queued in m_queue.GetConsumingEnumerable())
+					queued.PlaySync();
+			});
+			player.IsBackground = true;
+			player.Start();
+		}
 
 		public Sound(Stream wav)
 		{
@@ -28,19 +37,6 @@ namespace ObtaNex
 		/// <summary>Plays the sound without waiting for it to end</summary>
 		public void Play()
 		{
-			lock (m_queue)
-			{
-				if (m_thread == null)
-				{
-					m_thread = new Thread(delegate()
-					{
-						foreach (SoundPlayer player in m_queue.GetConsumingEnumerable())
-							player.PlaySync();
-					});
-					m_thread.IsBackground = true;
-					m_thread.Start();
-				}
-			}
 			m_queue.TryAdd(m_player);
 		}
 	}

@@ -28,7 +28,6 @@ namespace ObtaNex
 		{
 			this.Text = "Food Log";
 			this.BackColor = Global.Const.FoodBackColor;
-			this.ClientSize = new Size(240, 270);
 			this.inputPanel1 = new InputPanel();
 
 			this.mainMenu = new MainMenu();

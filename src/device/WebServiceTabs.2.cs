@@ -13,9 +13,9 @@ namespace ObtaNex
 			{
 				m_bmp = new Bitmap(Width, Height);
 				m_graphics = Graphics.FromImage(m_bmp);
+				for (int i = 0; i < m_rcModeButton.Length; i++)
+					m_rcModeButton[i] = new Rectangle(TabCol[i], 0, 80, 18);
 			}
-			for (int i = 0; i < m_rcModeButton.Length; i++)
-				m_rcModeButton[i] = new Rectangle(TabCol[i], 0, 80, 18);
 		}
 	}
 }
