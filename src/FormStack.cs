@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.Reflection;
 using System.Windows.Forms;
 
 namespace ObtaNex
@@ -61,6 +62,8 @@ namespace ObtaNex
 				Top.UpdateData();
 				Top.This().Show();
 				Top.This().BringToFront();
+				// showing a form activates it on the device; Mono activates only through a window manager
+				typeof(Form).GetMethod("OnActivated", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Top.This(), new object[] { EventArgs.Empty });
 			}
 		}
 

@@ -299,7 +299,7 @@ namespace ObtaNex
         {
             try
             {
-                if (txtWeight.Text != "")
+                if (txtWeight.Visible && txtWeight.Text != "")
                 {
                     if (Global.IsNumber(txtWeight.Text))
                     {

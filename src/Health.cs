@@ -26,6 +26,7 @@ namespace ObtaNex
 
 		// used to make sure data is refreshed on current day +
 		private static DateTime m_lastSetVar;
+		private static string m_lastSetVarUser;
 
 		/// <summary>Calculate BMI using user data in ActiveUser</summary>
 		/// <returns>BMI as double</returns><remarks>Returns 0 if user data could not be loaded</remarks>
@@ -108,7 +109,7 @@ namespace ObtaNex
 			try
 			{
 				{
-					if (DateTime.Today.CompareTo(m_lastSetVar.Date) != 0)
+					if (DateTime.Today.CompareTo(m_lastSetVar.Date) != 0 || m_lastSetVarUser != Global.ActiveUser.ID)
 					{
 						dr = Global.Data.Local.GetUserWeight(DateTime.Today);
 						
@@ -129,6 +130,7 @@ namespace ObtaNex
 						m_iBFat = Global.ActiveUser.BodyFat; 						
 						m_age = Global.ActiveUser.AGE;
 						m_lastSetVar = DateTime.Today;
+						m_lastSetVarUser = Global.ActiveUser.ID;
 					}
 					retVal = true;
 				}

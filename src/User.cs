@@ -38,7 +38,7 @@ namespace ObtaNex
 			{
 				"", "", "Male", 30, 180.0, 160.0, DateTime.Today.AddDays(90), 5, 10, 20.0,
 				70, 150, 0.0, "unit", 0.0, 35.0, "unit", 0.0, 35.0,
-				40.0, 20.0, 40.0, "Water", "Vegetable", "Fruit", "Supplements",
+				30.0, 40.0, 30.0, "Water", "Vegetable", "Fruit", "Supplements",
 				"Water", "Vegetable", "Fruit", "Supplements"
 			};
 			for (int i = 0; i < m_columns.Length; i++)

@@ -1087,7 +1087,7 @@ namespace ObtaNex
 				
 				if (isNewUser)
 				{
-					ObtaNex.Global.UserList.Add(maintUser.FullName, maintUser.ID);
+					ObtaNex.Global.UserList[maintUser.FullName] = maintUser.ID;
 					isNewUser = false;
 				}
 			}
@@ -1095,7 +1095,7 @@ namespace ObtaNex
 			if (maintUser.ID == ObtaNex.Global.ActiveUser.ID)
 			{
 				ObtaNex.Global.UserList.Remove(ObtaNex.Global.ActiveUser.FullName);
-				ObtaNex.Global.UserList.Add(maintUser.FullName, maintUser.ID);
+				ObtaNex.Global.UserList[maintUser.FullName] = maintUser.ID;
 				
 				ObtaNex.Global.ActiveUser.LoadUser(maintUser.ID);
 			}
@@ -1120,35 +1120,35 @@ namespace ObtaNex
 			udnRHeartRate.Text = maintUser.RestingHeartRate.ToString();
 			udnRHeartRate.Value = maintUser.RestingHeartRate;
 			
-			udnMaxHeartRate.Text =  maintUser.ActiveHeartRate.ToString();
 			udnMaxHeartRate.Value = maintUser.ActiveHeartRate;
+			udnMaxHeartRate.Text =  maintUser.ActiveHeartRate.ToString();
 				
 			udnUnitType.Text = maintUser.UnitType.ToString();
 			udnSecondaryType.Text = maintUser.ReserveType.ToString();
 			
-			udnUnitMin.Text = maintUser.UnitMin.ToString();
 			udnUnitMin.Value = (decimal)maintUser.UnitMin;
+			udnUnitMin.Text = maintUser.UnitMin.ToString();
 			
-			udnUnitMax.Text = maintUser.UnitMax.ToString();
 			udnUnitMax.Value = (decimal)maintUser.UnitMax;
+			udnUnitMax.Text = maintUser.UnitMax.ToString();
 			
-			udnBMR.Text = maintUser.BMR.ToString();
 			udnBMR.Value = (decimal)maintUser.BMR;
+			udnBMR.Text = maintUser.BMR.ToString();
 			
-			udnReserveMin.Text = maintUser.ReserveMin.ToString();
 			udnReserveMin.Value = (decimal)maintUser.ReserveMin;
+			udnReserveMin.Text = maintUser.ReserveMin.ToString();
 
-			udnReserveMax.Text = maintUser.ReserveMax.ToString();
 			udnReserveMax.Value = (decimal)maintUser.ReserveMax;
+			udnReserveMax.Text = maintUser.ReserveMax.ToString();
 
 			udnWeight.Text = maintUser.Weight.ToString();
 			udnWeight.Value = (decimal)maintUser.Weight;
 
-			udnHeightMajor.Text = maintUser.HeightMajor.ToString();
 			udnHeightMajor.Value = maintUser.HeightMajor;
+			udnHeightMajor.Text = maintUser.HeightMajor.ToString();
 
-			udnHeightMinor.Text = maintUser.HeightMinor.ToString();
 			udnHeightMinor.Value = maintUser.HeightMinor;
+			udnHeightMinor.Text = maintUser.HeightMinor.ToString();
 			
 			udnGoalWeight.Text = maintUser.GoalWeight.ToString();
 			udnGoalWeight.Value = (decimal)maintUser.GoalWeight;
@@ -1663,7 +1663,7 @@ namespace ObtaNex
 			maintUser.UpdateUser();
 			if (isNewUser)
 			{
-				ObtaNex.Global.UserList.Add(maintUser.FullName, maintUser.ID);
+				ObtaNex.Global.UserList[maintUser.FullName] = maintUser.ID;
 				isNewUser = false;
 			}
 			LoadUsers();
@@ -1671,7 +1671,7 @@ namespace ObtaNex
 			if (maintUser.ID == ObtaNex.Global.ActiveUser.ID)
 			{
 				ObtaNex.Global.UserList.Remove(ObtaNex.Global.ActiveUser.FullName);
-				ObtaNex.Global.UserList.Add(maintUser.FullName, maintUser.ID);
+				ObtaNex.Global.UserList[maintUser.FullName] = maintUser.ID;
 				
 				ObtaNex.Global.ActiveUser.LoadUser(maintUser.ID);
 			}

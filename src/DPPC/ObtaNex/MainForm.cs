@@ -362,7 +362,7 @@ namespace ObtaNex
 		{
 			DataTable dt = Global.Data.Local.GetUserList();
 			for (int i = 0; i < dt.Rows.Count; i++)
-				Global.UserList.Add(dt.Rows[i]["FullName"].ToString(), dt.Rows[i]["UserID"].ToString());
+				Global.UserList[dt.Rows[i]["FullName"].ToString()] = dt.Rows[i]["UserID"].ToString();
 		}
 
 		void UpdateApp()
