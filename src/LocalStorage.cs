@@ -143,7 +143,7 @@ namespace ObtaNex
 		{
 			Execute("CREATE TABLE " + Twin("ActivityDefs", update) + " (ActivityID nvarchar(50) NOT NULL, ACatID nvarchar(50), ActivityName nvarchar(200), " +
 				"BFactor float NOT NULL DEFAULT 0, Intensity float NOT NULL DEFAULT 0, ActivityDesc nvarchar(255), VarA float NOT NULL DEFAULT 0, VarB float NOT NULL DEFAULT 0, " +
-				"VarC float NOT NULL DEFAULT 0, AType float NOT NULL DEFAULT 0, AIcon float NOT NULL DEFAULT 0, IsDeleted int NOT NULL DEFAULT 0, DateCreated datetime, DateModified datetime)");
+				"VarC float NOT NULL DEFAULT 0, AType float NOT NULL DEFAULT 0, AIcon float NOT NULL DEFAULT 1, IsDeleted int NOT NULL DEFAULT 0, DateCreated datetime, DateModified datetime)");
 		}
 
 		public void CreateActivityCatDefTable(bool update)

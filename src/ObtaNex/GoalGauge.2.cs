@@ -806,6 +806,7 @@ namespace ObtaNex
         void InitCboDateRange()
         {
             cboDateRange = new System.Windows.Forms.ComboBox();
+            cboDateRange.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
             this.Controls.Add(cboDateRange);
             cboDateRange.Visible = false;
             cboDateRange.Items.Add("7 Days");
@@ -823,6 +824,7 @@ namespace ObtaNex
         void InitCboSummaryRange()
         {
             cboSummaryRange = new System.Windows.Forms.ComboBox();
+            cboSummaryRange.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
             this.Controls.Add(cboSummaryRange);
             cboSummaryRange.Visible = false;
             cboSummaryRange.Items.Add("Summarize Last 7 Days");
@@ -838,6 +840,7 @@ namespace ObtaNex
         void InitCboChartType()
         {
             cboChartType = new System.Windows.Forms.ComboBox();
+            cboChartType.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
             this.Controls.Add(cboChartType);
             cboChartType.Visible = false;
             cboChartType.Items.Add("Weight/%BodyFat");

@@ -59,6 +59,7 @@ namespace ObtaNex
 			if (Global.CategoryDetailDataChanged)
 			{
 				m_picker.ResetCategoryItem();
+				m_picker.ResetActivityItem();
 				m_picker.m_ActivityPicker.ClearList();
 			}
 			LoadCategories();
@@ -173,8 +174,11 @@ namespace ObtaNex
 			ActivityPickerItem activity = m_picker.SelectedActivityItem;
 			ActivityDetailsPopup details = m_picker.m_ActivityDetailPopup;
 			double hours = ((DurationPercent)details.m_durationUpDown.Items[details.m_durationUpDown.SelectedIndex]).Value;
+			// a lifestyle activity keeps its details in its item (the picker copies them from the popup); the popup holds the sets or laps of the others
+			bool lifestyle = activity.AType == 3;
 			Global.Data.AddActivityLogEntry(Global.GetID(), m_log.LogDate, activity.ActivityID, hours, details.HeartRate,
-				Health.calcCalsForMet(activity.BFactor, hours), activity.BFactor, details.VarA, details.VarB, details.VarC,
+				Health.calcCalsForMet(activity.BFactor, hours), activity.BFactor, lifestyle ? activity.VarA : details.VarA,
+				lifestyle ? activity.VarB : details.VarB, lifestyle ? activity.VarC : details.VarC,
 				activity.AType, activity.AIcon, "", Global.ActiveUser.ID, DateTime.Now, DateTime.Now);
 			LoadLog();
 		}

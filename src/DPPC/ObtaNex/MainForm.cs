@@ -773,6 +773,7 @@ namespace ObtaNex
 			if (MessageBox.Show("Are You Sure?, This will delete your food log entries!","Delete?",MessageBoxButtons.YesNo,MessageBoxIcon.Warning, MessageBoxDefaultButton.Button2) == DialogResult.Yes)
 			{
 				Global.Data.Local.DeleteFoodLog();
+				UpdateData();
 				m_GoalGauge.LoadGraphData();
 				m_GoalGauge.Refresh();
 			}		
@@ -782,6 +783,7 @@ namespace ObtaNex
 			if (MessageBox.Show("Are You Sure?, This will delete your activity log entries!","Delete?",MessageBoxButtons.YesNo,MessageBoxIcon.Warning, MessageBoxDefaultButton.Button2) == DialogResult.Yes)
 			{
 				Global.Data.Local.DeleteActivityLog();
+				UpdateData();
 			}
 		}
 

@@ -60,6 +60,7 @@ namespace SynoVo
 
         protected override void OnEnabledChanged(EventArgs e)
         {
+            base.OnEnabledChanged(e);
             Invalidate();
         }
         #endregion    

@@ -658,7 +658,7 @@ namespace ObtaNex
             }
             else
             {
-                if (CloseUp != null)
+                if (CloseUp != null && Visible)
                     CloseUp(this, EventArgs.Empty);
             }
             Visible = visible;
