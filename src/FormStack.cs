@@ -67,15 +67,16 @@ namespace ObtaNex
 			}
 		}
 
-		/// <summary>Closes every form and ends the message loop</summary>
-		public void ExitApp()
+		/// <summary>Closes every form, but the one that is already closing, and ends the message loop</summary>
+		public void ExitApp(Form closing = null)
 		{
 			if (m_exiting)
 				return;
 			m_exiting = true;
 			m_stack.Clear();
 			foreach (IStackable form in m_forms.Values)
-				form.This().Close();
+				if (form.This() != closing)
+					form.This().Close();
 			Application.ExitThread();
 		}
 	}

@@ -81,7 +81,7 @@ namespace ObtaNex
 			{
 				Global.Counters.SaveData();
 			}
-			App.Stack.ExitApp() ;
+			App.Stack.ExitApp(this) ;
 		
 			base.OnClosing (e);
 		}
@@ -827,6 +827,8 @@ namespace ObtaNex
 					{
 						Global.Data.Local.Close();
 						System.IO.File.Copy(openFile.FileName, System.IO.Path.Combine(Global.AppPath,"ObtaNex.sdf"), true);
+						UpdateData();
+						m_GoalGauge.LoadGraphData();
 						MessageBox.Show("Successfully Restored Database");
 					}
 				}

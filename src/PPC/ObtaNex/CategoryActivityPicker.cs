@@ -446,11 +446,11 @@ namespace ObtaNex
 							m_ActivityDetailPopup.Display(!m_ActivityDetailPopup.Visible, pt.X, pt.Y, BackColor, ForeColor);
 							if (m_ActivityDetailPopup.Visible){
 								m_ActivityDetailPopup.AType = SelectedActivityItem.AType;
-								m_ActivityDetailPopup.BFactor = SelectedActivityItem.BFactor;
 								m_ActivityDetailPopup.AName = SelectedActivityItem.ActivityName;
 								m_ActivityDetailPopup.VarA = SelectedActivityItem.VarA;
 								m_ActivityDetailPopup.VarB = SelectedActivityItem.VarB;
 								m_ActivityDetailPopup.VarC = SelectedActivityItem.VarC;
+								m_ActivityDetailPopup.BFactor = SelectedActivityItem.BFactor;
 							}
 							// notify that the details popup was dropped down or closed
 							if (m_ActivityDetailPopup.Visible && DropDownActivityDetails != null)

@@ -206,9 +206,9 @@ namespace ObtaNex
             get { return m_VarC; }
             set
             {
+                m_VarC = value;
                 if (value > 0)
                 {
-                    m_VarC = value;
                     m_WeightUpDown.Value = (decimal)value;
                     m_SpeedUpDown.Value = (decimal)value;
                 }
