@@ -67,16 +67,17 @@ namespace ObtaNex
 			}
 		}
 
-		/// <summary>Closes every form, but the one that is already closing, and ends the message loop</summary>
+		/// <summary>Closes the forms on the stack, but the one that is already closing, and ends the message loop</summary>
 		public void ExitApp(Form closing = null)
 		{
 			if (m_exiting)
 				return;
 			m_exiting = true;
-			m_stack.Clear();
-			foreach (IStackable form in m_forms.Values)
+			// a popped form was closed by its own Closing handler; Application.ExitThread ends it
+			foreach (IStackable form in m_stack.ToArray())
 				if (form.This() != closing)
 					form.This().Close();
+			m_stack.Clear();
 			Application.ExitThread();
 		}
 	}

@@ -1,5 +1,7 @@
 using System;
 using System.Data;
+using System.Reflection;
+using System.Threading;
 using System.Windows.Forms;
 using ObtaNex;
 using Xunit;
@@ -129,6 +131,37 @@ namespace ObtaNex.Tests
 			Dialogs.Tap(m_picker, 20, 25);
 			m_picker.m_menuPicker.Refresh();
 			Assert.Equal(2, Dialogs.Field<System.Collections.ArrayList>(m_picker.m_menuPicker, "m_list").Count);
+		}
+
+		[Fact]
+		public void MenuAddedBeforeExitIsStoredOnce()
+		{
+			// ExitApp ends the forms of its thread: the exit runs on a thread of its own, with a stack of its own
+			FieldInfo stack = typeof(App).GetField("m_stack", BindingFlags.NonPublic | BindingFlags.Static);
+			object shared = stack.GetValue(null);
+			Exception error = null;
+			Thread exit = new Thread(delegate()
+			{
+				try
+				{
+					stack.SetValue(null, new FormStack());
+					App.Stack.Push(typeof(FoodLogForm));
+					MenuFoodPicker picker = Dialogs.Field<MenuFoodPicker>(App.Stack.Top, "m_picker");
+					Dialogs.Answer(delegate { Dialogs.Tap(picker, 150, 25); }, "Yes");
+					Form detail = App.Stack.Top.This();
+					Dialogs.Field<TextBox>(detail, "textMenuName").Text = "Breakfast";
+					Dialogs.ClickMenu(detail, "Add");
+					App.Stack.ExitApp();
+				}
+				catch (Exception e) { error = e; }
+			});
+			exit.SetApartmentState(ApartmentState.STA);
+			exit.Start();
+			exit.Join();
+			stack.SetValue(null, shared);
+			Application.DoEvents(); // takes the quit message that ExitApp posted to the first thread
+			Assert.Null(error);
+			Assert.Equal(1, Global.Data.Local.Query("FoodGroups", "SELECT * FROM FoodGroups WHERE FdGrpName='Breakfast'").Rows.Count);
 		}
 
 		[Fact]
