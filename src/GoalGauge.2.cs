@@ -303,7 +303,7 @@ namespace ObtaNex
                 {
                     if (Global.IsNumber(txtWeight.Text))
                     {
-                        DataRow dr = Global.Data.GetUserLog(System.DateTime.Today.AddDays(-1));
+                        DataRow dr = Global.Data.GetUserLog(this.Value.AddDays(-1));
 
                         double lastWeight = 0;
 
@@ -326,11 +326,11 @@ namespace ObtaNex
                             {
                                 if (lastWeight < Global.Counters.weight)
                                 {
-                                    MessageBox.Show("You Gained " + Math.Round(Global.Counters.weight - lastWeight, 1) + " lbs. \n Dont Give Up!", "Gain", MessageBoxButtons.OK, MessageBoxIcon.Warning, MessageBoxDefaultButton.Button1);
+                                    MessageBox.Show("You Gained " + Math.Round(Global.Counters.weight - lastWeight, 1) + " " + Global.wtUnit + ". \n Dont Give Up!", "Gain", MessageBoxButtons.OK, MessageBoxIcon.Warning, MessageBoxDefaultButton.Button1);
                                 }
                                 else
                                 {
-                                    MessageBox.Show("You Lost " + Math.Round(lastWeight - Global.Counters.weight, 1) + " lbs. \n Great Job!", "Loss", MessageBoxButtons.OK, MessageBoxIcon.Warning, MessageBoxDefaultButton.Button1);
+                                    MessageBox.Show("You Lost " + Math.Round(lastWeight - Global.Counters.weight, 1) + " " + Global.wtUnit + ". \n Great Job!", "Loss", MessageBoxButtons.OK, MessageBoxIcon.Warning, MessageBoxDefaultButton.Button1);
                                 }
                             }
                             else

@@ -121,8 +121,8 @@ namespace ObtaNex
 						}
 						else
 						{
-							m_tmpH = Global.ActiveUser.HeightInIN;
-							m_tmpW = Global.ActiveUser.WeightInLbs;
+							m_tmpH = Global.ActiveUser.HeightInCM;
+							m_tmpW = Global.ActiveUser.WeightInKg;
 						}
 
 						m_Weight = double.Parse(((object)dr["Weight"]).ToString());

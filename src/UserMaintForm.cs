@@ -1517,7 +1517,7 @@ namespace ObtaNex
 			else
 			{
 				MessageBox.Show("Select a Date Greater than Today!");
-				dtmGoalDate.Value = System.DateTime.Now;
+				dtmGoalDate.Value = System.DateTime.Today.AddDays(1);
 			}
 		
 		}

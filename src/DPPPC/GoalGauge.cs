@@ -132,7 +132,7 @@ namespace ObtaNex {
 									double tempVal = double.Parse("0" + m_chartDataDS.Tables["ActivityData"].Compute("sum(Calories)","LogDate='" + DateTime.Today.AddDays(-loop).ToShortDateString() + "'").ToString());
 									if (selRows.Length > 0)
 									{
-										m_chartData[10, days - loop] = tempBMR + double.Parse(selRows[0]["Calories"].ToString());
+										m_chartData[10, days - loop] = tempBMR + tempVal;
 										m_chartLabels[10, days - loop] = DateTime.Today.AddDays(-loop).ToString("MM/dd");
 									}
 									else
@@ -220,14 +220,14 @@ namespace ObtaNex {
 								}
 								else
 								{
-									m_chartData[9, 365 - loop] = 0;
-									m_chartLabels[9, 365 - loop] = DateTime.Today.AddDays(-loop).ToString("MM/dd");
-									m_chartData[8, 365 - loop] = 0;
-									m_chartLabels[8, 365 - loop] = DateTime.Today.AddDays(-loop).ToString("MM/dd");
-									m_chartData[7, 365 - loop] = 0;
-									m_chartLabels[7, 365 - loop] = DateTime.Today.AddDays(-loop).ToString("MM/dd");
-									m_chartData[14, 365 - loop] = 0;
-									m_chartLabels[14, 365 - loop] = DateTime.Today.AddDays(-loop).ToString("MM/dd");
+									m_chartData[9, loop] = 0;
+									m_chartLabels[9, loop] = DateTime.Today.AddDays(-loop).ToString("MM/dd");
+									m_chartData[8, loop] = 0;
+									m_chartLabels[8, loop] = DateTime.Today.AddDays(-loop).ToString("MM/dd");
+									m_chartData[7, loop] = 0;
+									m_chartLabels[7, loop] = DateTime.Today.AddDays(-loop).ToString("MM/dd");
+									m_chartData[14, loop] = 0;
+									m_chartLabels[14, loop] = DateTime.Today.AddDays(-loop).ToString("MM/dd");
 								}
 							}
 							break;

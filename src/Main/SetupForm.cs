@@ -1069,7 +1069,7 @@ namespace ObtaNex
 		private void udnWeight_ValueChanged(object sender, System.EventArgs e)
 		{
 			Global.ActiveUser.Weight= (double)udnWeight.Value;
-			if(udnGoalWeight.Value !=0)
+			if(this.formLoaded && udnGoalWeight.Value !=0)
 			{
 				Global.ActiveUser.GoalWeight= (double)udnGoalWeight.Value;
 			}
@@ -1090,6 +1090,11 @@ namespace ObtaNex
 			double ideal = Math.Round(25 * (goalWeight/39.4)*(goalWeight/39.4)*2.2);
 			if(Global.Settings.GetBool("Metric"))
 			{ideal *=.453592;}
+			if(this.formLoaded)
+			{
+				udnGoalWeight.Value = (decimal)ideal;
+				udnGoalWeight.Text = ideal.ToString();
+			}
 		}
 
 		private void udnHeightMinor_ValueChanged(object sender, System.EventArgs e)
@@ -1101,8 +1106,11 @@ namespace ObtaNex
 			double ideal = Math.Round(25 * (goalWeight/39.4)*(goalWeight/39.4)*2.2);
 			if(Global.Settings.GetBool("Metric"))
 			{ideal *=.453592;}
-			udnGoalWeight.Value = (decimal)ideal;
-			udnGoalWeight.Text = ideal.ToString();
+			if(this.formLoaded)
+			{
+				udnGoalWeight.Value = (decimal)ideal;
+				udnGoalWeight.Text = ideal.ToString();
+			}
 		}
 
 		private void udnRHeartRate_ValueChanged(object sender, System.EventArgs e)
@@ -1252,12 +1260,11 @@ namespace ObtaNex
 
 		private void button6_Click(object sender, System.EventArgs e)
 		{
-			configured =true;
 			Global.ActiveUser.LoginName = Global.ActiveUser.FullName;
 			if(udnTargetCarb.Value+udnTargetPro.Value +udnTargetFat.Value >100)
 			{
 				MessageBox.Show("Your percentages can not exceed 100%, Please check your values.");
-				tabSetup.SelectedIndex=5;
+				tabSetup.SelectedIndex=6;
 				return;
 			}
 			else 
@@ -1265,7 +1272,7 @@ namespace ObtaNex
 				if(udnTargetCarb.Value+udnTargetPro.Value +udnTargetFat.Value < 100)
 				{
 					MessageBox.Show("Your percentages do not add up to 100%, Please check your values.");
-					tabSetup.SelectedIndex=5;
+					tabSetup.SelectedIndex=6;
 					return;
 				}
 			}
@@ -1298,6 +1305,7 @@ namespace ObtaNex
 					return;
 				}
 			}
+			configured =true;
 			Global.ActiveUser.AddUser();
 			Global.Settings.SetValue("LastUserID",Global.ActiveUser.ID);
 			Global.Settings.SetValue("Configured","true");
@@ -1346,10 +1354,10 @@ namespace ObtaNex
 			{
 				Global.ActiveUser.GoalDate = dtmGoalDate.Value;
 			}
-			else
+			else if(this.formLoaded)
 			{
 				MessageBox.Show("Select a Date Greater than Today!");
-				this.dtmGoalDate.Value=DateTime.Now;
+				this.dtmGoalDate.Value=DateTime.Today.AddDays(1);
 			}
 		}
 

@@ -210,7 +210,7 @@ namespace ObtaNex
                                         else
                                         {
                                             if (i % 3 == 0)
-                                                gx.DrawLine(new Pen(Color.LightGray), pixelOff2 + 6, window.Top, pixelOff2 + 6, window.Bottom);
+                                                using (Pen gridPen = new Pen(Color.LightGray)) gx.DrawLine(gridPen, pixelOff2 + 6, window.Top, pixelOff2 + 6, window.Bottom);
                                         }
                                     }
                                     #endregion
@@ -255,7 +255,7 @@ namespace ObtaNex
                                         else
                                         {
                                             if (i % 3 == 0)
-                                                gx.DrawLine(new Pen(Color.LightGray), pixelOff2 + 6, window.Top + 10, pixelOff2 + 6, window.Bottom);
+                                                using (Pen gridPen = new Pen(Color.LightGray)) gx.DrawLine(gridPen, pixelOff2 + 6, window.Top + 10, pixelOff2 + 6, window.Bottom);
                                         }
                                     }
                                     #endregion
@@ -538,7 +538,7 @@ namespace ObtaNex
                         }
                     }
                    
-                    gx.DrawLine(new Pen(Color.FromArgb(o_pix_r, o_pix_g, o_pix_b)), pHeart_x, pHeart_y, x_temp2, y_temp2);
+                    using (Pen slicePen = new Pen(Color.FromArgb(o_pix_r, o_pix_g, o_pix_b))) gx.DrawLine(slicePen, pHeart_x, pHeart_y, x_temp2, y_temp2);
                 }
 
 
@@ -564,7 +564,7 @@ namespace ObtaNex
                         }
                     }
 
-                    gx.DrawLine(new Pen(Color.FromArgb(o_pix_r, o_pix_g, o_pix_b)), pHeart_x, pHeart_y, x_temp3, y_temp3);
+                    using (Pen slicePen = new Pen(Color.FromArgb(o_pix_r, o_pix_g, o_pix_b))) gx.DrawLine(slicePen, pHeart_x, pHeart_y, x_temp3, y_temp3);
                 }
 
                 int y_temp1 = pHeart_y + r_temp;
@@ -588,7 +588,7 @@ namespace ObtaNex
                             num_count++;
                         }
                     }
-                    gx.DrawLine(new Pen(Color.FromArgb(o_pix_r, o_pix_g, o_pix_b)), pHeart_x, pHeart_y, x_temp1, y_temp1);
+                    using (Pen slicePen = new Pen(Color.FromArgb(o_pix_r, o_pix_g, o_pix_b))) gx.DrawLine(slicePen, pHeart_x, pHeart_y, x_temp1, y_temp1);
                 }
 
                 int x_temp = pHeart_x - r_temp;
@@ -611,7 +611,7 @@ namespace ObtaNex
                             num_count++;
                         }
                     }
-                    gx.DrawLine(new Pen(Color.FromArgb(o_pix_r, o_pix_g, o_pix_b)), pHeart_x, pHeart_y, x_temp, y_temp);
+                    using (Pen slicePen = new Pen(Color.FromArgb(o_pix_r, o_pix_g, o_pix_b))) gx.DrawLine(slicePen, pHeart_x, pHeart_y, x_temp, y_temp);
                 }
 
                 
@@ -636,9 +636,9 @@ namespace ObtaNex
                             num_count++;
                         }
                     }
-                    gx.DrawLine(new Pen(Color.FromArgb(o_pix_r, o_pix_g, o_pix_b)), pHeart_x, pHeart_y, x_temp, y_top);
+                    using (Pen slicePen = new Pen(Color.FromArgb(o_pix_r, o_pix_g, o_pix_b))) gx.DrawLine(slicePen, pHeart_x, pHeart_y, x_temp, y_top);
                 }
-                gx.DrawLine(new Pen(Color.FromArgb(o_pix_r, o_pix_g, o_pix_b)), pHeart_x, pHeart_y, pHeart_x, y_top);
+                using (Pen slicePen = new Pen(Color.FromArgb(o_pix_r, o_pix_g, o_pix_b))) gx.DrawLine(slicePen, pHeart_x, pHeart_y, pHeart_x, y_top);
                 gx.DrawImage(ChartLegend.Width < 100 ? SmallPieMask : PieMask, ChartRect, 0, 0,
                     ChartLegend.Width < 100 ? SmallPieMask.Width : PieMask.Width, ChartLegend.Width < 100 ? SmallPieMask.Width : PieMask.Height,
                     GraphicsUnit.Pixel, m_RedBmpAttributes);
@@ -657,10 +657,12 @@ namespace ObtaNex
                     RGB[i, 4] = yDisp;
 
 
-                    gx.FillRectangle(new SolidBrush(Color.FromArgb(RGB[i, 0], RGB[i, 1], RGB[i, 2])), xOff, yDisp, 10, 10);
+                    using (SolidBrush legendBrush = new SolidBrush(Color.FromArgb(RGB[i, 0], RGB[i, 1], RGB[i, 2]))) gx.FillRectangle(legendBrush, xOff, yDisp, 10, 10);
                     gx.DrawString(displayPercnts[i] + "-" + names[i], font, content, xOff + 12, yDisp - 2);
                     yDisp += 12;
                 }
+                font.Dispose();
+                content.Dispose();
             }
             catch (Exception err)
             {

@@ -133,7 +133,7 @@ namespace ObtaNex
                     summary[2] = "Your BMI is now " + BMI.ToString();
                     string situat = "";
 
-                    if (BMI <= 20)
+                    if (BMI < 19)
                         situat = "UnderWeight";
                     else if (BMI >= 19 && BMI <= 25)
                     {
@@ -204,6 +204,7 @@ namespace ObtaNex
                         if (caltotal > 0 && mealcount > 0) avgmealsize = (Int32)caltotal / mealcount;
                         avgoverallmealsize = avgoverallmealsize + avgmealsize;
                         mealcount = 0;
+                        avgmealsize = 0;
                         caltotal = 0;
 
                     }

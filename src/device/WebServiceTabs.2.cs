@@ -11,6 +11,11 @@ namespace ObtaNex
 		{
 			if (m_bmp == null || m_bmp.Width != Width || m_bmp.Height != Height)
 			{
+				if (m_bmp != null)
+				{
+					m_graphics.Dispose();
+					m_bmp.Dispose();
+				}
 				m_bmp = new Bitmap(Width, Height);
 				m_graphics = Graphics.FromImage(m_bmp);
 				for (int i = 0; i < m_rcModeButton.Length; i++)

@@ -64,7 +64,7 @@ namespace ObtaNex
 		/// </summary>
 		static void Main() 
 		{
-			Application.Run(new MainForm());
+			App.Main();
 		}
 
 		public MainForm()

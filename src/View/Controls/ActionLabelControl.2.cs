@@ -10,7 +10,11 @@ namespace SynoVo
         private void CreateMemoryBitmap(Graphics g)
         {
             if (m_bmp == null || m_bmp.Width != Width || m_bmp.Height != Height)
+            {
+                if (m_bmp != null)
+                    m_bmp.Dispose();
                 m_bmp = new Bitmap(Math.Max(1, Width), Math.Max(1, Height));
+            }
 
             int top = (Height - Const.BulletSize) / 2;
             m_bulletPts = new Point[] {

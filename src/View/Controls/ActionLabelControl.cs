@@ -49,6 +49,7 @@ namespace SynoVo
             Graphics g = Graphics.FromImage(m_bmp);
             // Draw
             DrawLabel(g);
+            g.Dispose();
 
             // Display The Offscreen Drawing
             e.Graphics.DrawImage(m_bmp, 0, 0);
