@@ -256,6 +256,7 @@ namespace ObtaNex
 
 			Graphics grfx = Graphics.FromImage(m_bmp);
 			DrawItems(grfx);
+			grfx.Dispose();
 			e.Graphics.DrawImage(m_bmp, 0, 0);
 		}
 
@@ -388,9 +389,12 @@ namespace ObtaNex
 					g.DrawLine(m_penSep, 0, maxY, rc.Width, maxY);
 				}
 			}
-			g.DrawRectangle(new Pen(Const.FrameColor), rc);
-			rc.Inflate(1,1);
-			g.DrawRectangle(new Pen(Const.FrameColor), rc);
+			using (Pen framePen = new Pen(Const.FrameColor))
+			{
+				g.DrawRectangle(framePen, rc);
+				rc.Inflate(1,1);
+				g.DrawRectangle(framePen, rc);
+			}
 		}
 
 		#endregion
@@ -466,7 +470,7 @@ namespace ObtaNex
 		//**************************************************
 		void CreateMemoryBitmap()
 		{
-			if (m_bmp == null || m_bmp.Width != Width || m_bmp.Height != Height)
+			if (m_bmp == null || m_bmp.Width != Width-Const.ScrollBarWidth || m_bmp.Height != Height)
 			{
 				m_bmp = new Bitmap(Width-Const.ScrollBarWidth , Height);
 				m_scrollBar.Left = Width - 14;

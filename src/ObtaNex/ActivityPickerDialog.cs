@@ -209,6 +209,7 @@ namespace ObtaNex
 
 			Graphics g = Graphics.FromImage(m_bmp);
 			DrawItems (g);
+			g.Dispose();
 			e.Graphics.DrawImage(m_bmp, 0, 0);			
 		}
 
@@ -527,7 +528,7 @@ namespace ObtaNex
 
 		private void CreateMemoryBitmap()
 		{
-            if (m_bmp == null || m_bmp.Width != this.Width || m_bmp.Height != this.Height)
+            if (m_bmp == null || m_bmp.Width != this.Width - Const.ScrollBarWidth || m_bmp.Height != this.Height)
             {
                 m_bmp = new Bitmap(this.Width - Const.ScrollBarWidth, this.Height);
 

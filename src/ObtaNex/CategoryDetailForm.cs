@@ -144,9 +144,13 @@ namespace ObtaNex
             {
                 if (CurrValues != m_orgValues || m_CategoryID == "0")
                 {
-                    if (textDescription.Text.Trim().Length != 0)
+                    if (textDescription.Text.Trim().Length != 0 || CurrValues != m_orgValues)
                     {
-                        UpdateItem();
+                        if (!UpdateItem())
+                        {
+                            e.Cancel = true;
+                            return;
+                        }
                     }
                 }
             }
@@ -280,7 +284,7 @@ namespace ObtaNex
 		
 		private string GetAllValues()
 		{
-			return textCategoryName.Text + textDescription.Text;
+			return textCategoryName.Text + "|" + textDescription.Text;
 		}
 
 		private void textCategoryName_focus(object sender, System.EventArgs e)

@@ -539,9 +539,13 @@ namespace ObtaNex
             {
                 if ((newValues != m_orgValues) || (m_ActivityID == "0"))
                 {
-                    if (textDescription.Text.Trim().Length > 0)
+                    if (textDescription.Text.Trim().Length > 0 || newValues != m_orgValues)
                     {
-                        UpdateItem();
+                        if (!UpdateItem())
+                        {
+                            e.Cancel = true;
+                            return;
+                        }
                     }
                 }
             }
@@ -807,11 +811,13 @@ namespace ObtaNex
         //---------------------
         private string GetAllValues()
         {
-            return textActivityName.Text +
-                textDescription.Text +
+            return textActivityName.Text + "|" +
+                textDescription.Text + "|" +
                 listMenus.Text +
                 listType.Text +
-                mets.Text;
+                mets.Text + "|" +
+                udnSets.Value + "|" + udnReps.Value + "|" + udnWeight.Value + "|" +
+                udnLaps.Value + "|" + udnDistance.Value + "|" + udnSpeed.Value;
 
         }
         // ------------------------------

@@ -187,7 +187,7 @@ namespace ObtaNex
 					m_graphics.FillPolygon(new SolidBrush(System.Drawing.Color.Green), m_arrowPoints);
 
 					m_graphics.DrawImage(GreenButton, Const.NewCategoryButton, 0,0,GreenButton.Width,GreenButton.Height, GraphicsUnit.Pixel, m_BmpAttributes); 
-					m_graphics.DrawString("New", m_labelFont, m_brushFore, Const.NewCategoryButton.X + (Const.NewCategoryButton.Width - m_graphics.MeasureString("Add", m_labelFont).Width) / 2, Const.NewCategoryButton.Y+5);
+					m_graphics.DrawString("New", m_labelFont, m_brushFore, Const.NewCategoryButton.X + (Const.NewCategoryButton.Width - m_graphics.MeasureString("New", m_labelFont).Width) / 2, Const.NewCategoryButton.Y+5);
 					m_graphics.DrawImage(GreenButton, Const.EditCategoryButton, 0,0,GreenButton.Width,GreenButton.Height, GraphicsUnit.Pixel, m_BmpAttributes); 
 					m_graphics.DrawString("Edit", m_labelFont, m_brushFore, Const.EditCategoryButton.X + (Const.EditCategoryButton.Width - m_graphics.MeasureString("Edit", m_labelFont).Width) / 2, Const.EditCategoryButton.Y+5);
 					break;
@@ -223,7 +223,7 @@ namespace ObtaNex
 
 					m_graphics.FillRectangle(new SolidBrush(System.Drawing.Color.LightBlue), rcA);
 					m_graphics.DrawImage(BlueButton, Const.NewActivityButton, 0,0,BlueButton.Width,BlueButton.Height, GraphicsUnit.Pixel, m_BmpAttributes); 
-					m_graphics.DrawString("New", m_labelFont, m_brushFore, Const.NewActivityButton.X + (Const.NewActivityButton.Width - m_graphics.MeasureString("Add", m_labelFont).Width) / 2, Const.NewActivityButton.Y+5);
+					m_graphics.DrawString("New", m_labelFont, m_brushFore, Const.NewActivityButton.X + (Const.NewActivityButton.Width - m_graphics.MeasureString("New", m_labelFont).Width) / 2, Const.NewActivityButton.Y+5);
 
 					m_graphics.DrawRectangle(m_penFrame, Const.ActivityButton);
 				
@@ -575,7 +575,11 @@ namespace ObtaNex
 			if (m_penFrame == null)
 				m_penFrame = new Pen(SystemColors.WindowFrame);
 			if (m_brushFore == null || m_brushFore.Color != ForeColor)
+			{
+				if (m_brushFore != null)
+					m_brushFore.Dispose();
 				m_brushFore = new SolidBrush(ForeColor);
+			}
 			if (m_brushDisabled == null)
 				m_brushDisabled = new SolidBrush(SystemColors.GrayText);
 		}

@@ -507,6 +507,7 @@ namespace ObtaNex
 			{
 				Graphics g = Graphics.FromImage( m_bmp );
 				DrawItems(g);
+				g.Dispose();
 			}
 			e.Graphics.DrawImage(m_bmp, 0, 0);
 		
@@ -744,7 +745,7 @@ namespace ObtaNex
 			
 			rectClient.Height = this.Height-Const.FooterHeight - Const.HeaderHeight;
 			rectClient.Offset(0, Const.HeaderHeight);
-			g.DrawRectangle(new Pen (Color.Black), rectClient); 
+			using (Pen framePen = new Pen (Color.Black)) g.DrawRectangle(framePen, rectClient); 
 
 
 

@@ -254,6 +254,7 @@ namespace ObtaNex
 
             // draw onto bitmap
             DrawItems(g);
+            g.Dispose();
 
             // draw bitmap onto screen
             e.Graphics.DrawImage(m_bmp, 0, 0);
