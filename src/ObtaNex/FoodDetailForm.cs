@@ -364,7 +364,11 @@ namespace ObtaNex
 			{
 				if(this.textDescription.Text.Trim().Length > 0)
 				{
-					this.UpdateItem();
+					if(!this.UpdateItem())
+					{
+						e.Cancel = true;
+						return;
+					}
 				}
 			}
 			wrapup(e);
@@ -406,24 +410,24 @@ namespace ObtaNex
 				{
 					DataRow dsRow = Global.Data.GetFoodDetails(this.m_FoodID);
 					// Update fields
-					if (dsRow["FdName"] != null) this.lblFoodDetails.Text = "Food - " + dsRow["FdName"].ToString();
-					if (dsRow["FdName"] != null) this.textFoodName.Text = dsRow["FdName"].ToString();
-					if (dsRow["FdDesc"] != null) this.textDescription.Text = dsRow["FdDesc"].ToString();
-					if (dsRow["GmWtDesc"] != null) this.txtGmWtDesc.Text = dsRow["GmWtDesc"].ToString();
-					if (dsRow["GmWt"] != null) 
+					if (dsRow["FdName"] != DBNull.Value) this.lblFoodDetails.Text = "Food - " + dsRow["FdName"].ToString();
+					if (dsRow["FdName"] != DBNull.Value) this.textFoodName.Text = dsRow["FdName"].ToString();
+					if (dsRow["FdDesc"] != DBNull.Value) this.textDescription.Text = dsRow["FdDesc"].ToString();
+					if (dsRow["GmWtDesc"] != DBNull.Value) this.txtGmWtDesc.Text = dsRow["GmWtDesc"].ToString();
+					if (dsRow["GmWt"] != DBNull.Value) 
 					{
 						decimal val = Decimal.Parse(dsRow["GmWt"].ToString());
 						if(val < 1) val = 1;
 						this.udnGmWt.Value = val;
 					}
-					if (dsRow["Fat"] != null) this.udnFat.Value = Decimal.Parse(dsRow["Fat"].ToString());
-					if (dsRow["Fib"] != null) this.udnFiber.Value = Decimal.Parse(dsRow["Fib"].ToString());
-					if (dsRow["Cal"] != null) this.udnCals.Value = Decimal.Parse(dsRow["Cal"].ToString());
-					if (dsRow["Carb"] != null) this.udnCarbs.Value = Decimal.Parse(dsRow["Carb"].ToString());
-					if (dsRow["FdUnits"] != null) this.udnUnits.Value = Decimal.Parse(dsRow["FdUnits"].ToString());
-					if (dsRow["Protein"] != null) this.udnProtein.Value = Decimal.Parse(dsRow["Protein"].ToString());
-					if (dsRow["Sodium"] != null) this.udnSodium.Value = Decimal.Parse(dsRow["Sodium"].ToString());
-					if (dsRow["FdGrpID"] != null) this.listMenus.SelectedValue = dsRow["FdGrpID"].ToString();
+					if (dsRow["Fat"] != DBNull.Value) this.udnFat.Value = Decimal.Parse(dsRow["Fat"].ToString());
+					if (dsRow["Fib"] != DBNull.Value) this.udnFiber.Value = Decimal.Parse(dsRow["Fib"].ToString());
+					if (dsRow["Cal"] != DBNull.Value) this.udnCals.Value = Decimal.Parse(dsRow["Cal"].ToString());
+					if (dsRow["Carb"] != DBNull.Value) this.udnCarbs.Value = Decimal.Parse(dsRow["Carb"].ToString());
+					if (dsRow["FdUnits"] != DBNull.Value) this.udnUnits.Value = Decimal.Parse(dsRow["FdUnits"].ToString());
+					if (dsRow["Protein"] != DBNull.Value) this.udnProtein.Value = Decimal.Parse(dsRow["Protein"].ToString());
+					if (dsRow["Sodium"] != DBNull.Value) this.udnSodium.Value = Decimal.Parse(dsRow["Sodium"].ToString());
+					if (dsRow["FdGrpID"] != DBNull.Value) this.listMenus.SelectedValue = dsRow["FdGrpID"].ToString();
 					menuDelete.Enabled = true;
 					menuUpdate.Text = "Update";
 				}
@@ -474,6 +478,7 @@ namespace ObtaNex
 			this.udnSodium.Value = 0;
 			this.udnProtein.Value = 0;
 			this.udnCarbs.Value = 0;
+			this.udnUnits.Value = 0;
 		}
 
 		private bool DeleteItem()

@@ -171,6 +171,7 @@ namespace ObtaNex
             Graphics mbmpg = Graphics.FromImage(m_bmp);
 
             DrawItems(mbmpg);
+            mbmpg.Dispose();
 
             e.Graphics.DrawImage(m_bmp, 0, 0);
         }
@@ -236,7 +237,7 @@ namespace ObtaNex
         /// </summary>
         private void RecalcScrollBar()
         {
-            m_scrollBar.Maximum = m_list.Count - 2;
+            m_scrollBar.Maximum = Math.Max(m_list.Count - 2, 0);
             
             // Set the long side to one less than the visible cards
             m_scrollBar.LargeChange = Math.Max(m_visibleCount - 1, 1);
@@ -366,7 +367,7 @@ namespace ObtaNex
 
         private void CreateMemoryBitmap()
         {
-            if (m_bmp == null || m_bmp.Width != Width || m_bmp.Height != Height)
+            if (m_bmp == null || m_bmp.Width != Width - Const.ScrollBarWidth || m_bmp.Height != Height)
             {
                 m_bmp = new Bitmap(Width - Const.ScrollBarWidth, Height);
 

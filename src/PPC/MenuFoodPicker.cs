@@ -273,7 +273,7 @@ namespace ObtaNex
 			
 					//New item button
 					m_graphics.DrawImage(YellowButton, Const.NewMenuButton, 0, 0, YellowButton.Width, YellowButton.Height, GraphicsUnit.Pixel, m_BmpAttributes);
-					m_graphics.DrawString("New", m_labelFont, m_brushFore, Const.NewMenuButton.X + (float)(Const.NewMenuButton.Width - m_graphics.MeasureString("Add", m_labelFont).Width) / 2, Const.NewMenuButton.Y + 5);
+					m_graphics.DrawString("New", m_labelFont, m_brushFore, Const.NewMenuButton.X + (float)(Const.NewMenuButton.Width - m_graphics.MeasureString("New", m_labelFont).Width) / 2, Const.NewMenuButton.Y + 5);
 
 					//Edit item Button
 					m_graphics.DrawImage(YellowButton, Const.EditMenuButton, 0, 0, YellowButton.Width, YellowButton.Height, GraphicsUnit.Pixel, m_BmpAttributes);
@@ -356,7 +356,7 @@ namespace ObtaNex
 					
 					//New item button
 					m_graphics.DrawImage(OrangeButton, Const.NewFoodButton, 0, 0, OrangeButton.Width, OrangeButton.Height, GraphicsUnit.Pixel, m_BmpAttributes);
-					m_graphics.DrawString("New", m_labelFont, m_brushFore, Const.NewFoodButton.X + (float)(Const.NewFoodButton.Width - m_graphics.MeasureString("Add", m_labelFont).Width) / 2, Const.NewFoodButton.Y + 5);
+					m_graphics.DrawString("New", m_labelFont, m_brushFore, Const.NewFoodButton.X + (float)(Const.NewFoodButton.Width - m_graphics.MeasureString("New", m_labelFont).Width) / 2, Const.NewFoodButton.Y + 5);
 
 					m_graphics.DrawRectangle(m_penFrame, Const.FoodButton);
 					break;

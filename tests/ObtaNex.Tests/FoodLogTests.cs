@@ -1,5 +1,6 @@
 using System;
 using System.Data;
+using System.Drawing;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
@@ -124,7 +125,13 @@ namespace ObtaNex.Tests
 			Dialogs.Answer(delegate { Dialogs.Tap(m_picker, 150, 25); }, "Yes");
 			Form detail = App.Stack.Top.This();
 			Assert.Equal("MenuDetailForm", detail.GetType().Name);
+			Assert.False(Dialogs.Field<MenuItem>(detail, "menuItem1").Enabled); // no Purge of a menu not yet added
 			Dialogs.Field<TextBox>(detail, "textMenuName").Text = "Veggies";
+			TextBox description = Dialogs.Field<TextBox>(detail, "textDescription");
+			description.Text = "";
+			Dialogs.Answer(detail.Close, "OK");
+			Assert.Same(detail, App.Stack.Top.This());
+			description.Text = "Greens";
 			detail.Close();
 
 			Assert.Same(m_form, App.Stack.Top);
@@ -197,6 +204,32 @@ namespace ObtaNex.Tests
 			Dialogs.Answer(delegate { Dialogs.Tap(m_picker.m_foodPicker, 199, 30); }, "Yes");
 			Assert.Equal(0, m_picker.m_foodPicker.Count);
 			Assert.Equal(1, Convert.ToInt32(Global.Data.GetFoodDetails("F1")["IsDeleted"]));
+
+			// a new food after an edited one does not take its units
+			Global.Settings.SetValue("AutoUnitCalc", "false");
+			Dialogs.Tap(m_picker, 60, 8);
+			Dialogs.Answer(delegate { Dialogs.Tap(m_picker, 150, 30); }, "Yes");
+			Dialogs.Field<TextBox>(App.Stack.Top.This(), "textFoodName").Text = "Kiwi";
+			App.Stack.Top.This().Close();
+			Assert.Equal(0.0, Global.Data.Local.Query("FoodDefs", "SELECT * FROM FoodDefs WHERE FdName='Kiwi'").Rows[0]["FdUnits"]);
+		}
+
+		[Fact]
+		public void PickerPopupsPaintAnEmptyListAndKeepTheirBitmap()
+		{
+			m_picker.m_mealPicker.ClearList();
+			using (Bitmap screen = new Bitmap(300, 300))
+			using (Graphics g = Graphics.FromImage(screen))
+				foreach (Control popup in new Control[] { m_picker.m_foodPicker, m_picker.m_mealPicker })
+				{
+					Bitmap[] drawn = new Bitmap[2];
+					for (int i = 0; i < 2; i++)
+					{
+						typeof(Control).GetMethod("OnPaint", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(popup, new object[] { new PaintEventArgs(g, popup.ClientRectangle) });
+						drawn[i] = Dialogs.Field<Bitmap>(popup, "m_bmp");
+					}
+					Assert.Same(drawn[0], drawn[1]);
+				}
 		}
 
 		[Fact]

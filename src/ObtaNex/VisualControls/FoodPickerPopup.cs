@@ -164,6 +164,7 @@ namespace ObtaNex
 			Graphics bmpGraph = Graphics.FromImage(m_bmp);
 
 			DrawItems(bmpGraph);
+			bmpGraph.Dispose();
 			
 			e.Graphics.DrawImage(m_bmp, 0, 0);
 		}
@@ -533,7 +534,7 @@ namespace ObtaNex
 		}
 		private void CreateMemoryBitmap()
 		{
-			if(m_bmp == null || m_bmp.Width != this.Width || m_bmp.Height != this.Height)
+			if(m_bmp == null || m_bmp.Width != this.Width - Const.ScrollBarWidth || m_bmp.Height != this.Height)
 			{
 				m_bmp = new Bitmap(this.Width - Const.ScrollBarWidth, this.Height);
 				m_scrollBar.Left = this.Width - Const.ScrollBarWidth;

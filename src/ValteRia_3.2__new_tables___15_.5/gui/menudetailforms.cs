@@ -226,9 +226,13 @@ namespace ObtaNex
 				//check for Add Mode
 				if (now != m_orgValues || m_MenuID == "0")
 				{
-					if  (textDescription.Text.Trim().Length != 0)
+					if  (textDescription.Text.Trim().Length != 0 || now != m_orgValues)
 					{
-						UpdateItem();
+						if (!UpdateItem())
+						{
+							e.Cancel = true;
+							return;
+						}
 					}
 				}
 			}
@@ -259,6 +263,7 @@ namespace ObtaNex
 					textMenuName.Text = "New Menu";
 					textDescription.Text = "Menu description";
 					menuDelete.Enabled = false;
+					menuItem1.Enabled = false;
 					menuUpdate.Text = "Add";
 				}
 				else
@@ -272,6 +277,7 @@ namespace ObtaNex
 					textMenuName.Text = row["FdGrpName"].ToString();
 					textDescription.Text = row["FdGrpDesc"].ToString();
 					menuDelete.Enabled = true;
+					menuItem1.Enabled = true;
 					menuUpdate.Text = "Update";
 
 				}
@@ -432,7 +438,7 @@ namespace ObtaNex
 		private string GetAllValues()
 		{
 			//returns a string that represents all the field values. 
-			return textMenuName.Text + textDescription.Text;
+			return textMenuName.Text + "|" + textDescription.Text;
 		}
 
 		private void textMenuName_focus(object sender, System.EventArgs e)

@@ -325,6 +325,7 @@ namespace ObtaNex
 			// Switch to offscreen graphics so we don't get flicker
 			Graphics g = Graphics.FromImage(m_bmp);
 			DrawItems( g );
+			g.Dispose();
 			e.Graphics.DrawImage( m_bmp, 0,0);
 		}
 
@@ -514,7 +515,7 @@ namespace ObtaNex
 			// draw a frame around the list area
 			m_rcHeaderRss.Height = this.Height - (Const.FooterHeight + Const.HeaderHeight);
 			m_rcHeaderRss.Offset( 0, Const.HeaderHeight );
-			g.DrawRectangle( new Pen( Color.Black ), m_rcHeaderRss );
+			using (Pen framePen = new Pen( Color.Black )) g.DrawRectangle( framePen, m_rcHeaderRss );
 		}
 
 		#endregion
@@ -608,6 +609,8 @@ namespace ObtaNex
 		{
 			if( m_bmp == null || m_bmp.Width != this.Width || m_bmp.Height != this.Height )
 			{
+				if( m_bmp != null )
+					m_bmp.Dispose();
 				m_bmp = new Bitmap( this.Width, this.Height );
 				this.m_scrollBar.Left = this.Width - Const.ScrollBarWidth;
 				this.m_scrollBar.Top = Const.HeaderHeight + 1;
