@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Drawing;
 using System.Reflection;
 using System.Windows.Forms;
 
@@ -54,6 +55,23 @@ namespace ObtaNex.Tests
 			control.Refresh();
 			typeof(Control).GetMethod("OnMouseDown", BindingFlags.NonPublic | BindingFlags.Instance)
 				.Invoke(control, new object[] { new MouseEventArgs(MouseButtons.Left, 1, x, y, 0) });
+		}
+
+		/// <summary>Paints each control twice, as the screen does, and checks that both paints draw on one off-screen bitmap</summary>
+		public static void PaintKeepsBitmap(params Control[] controls)
+		{
+			using (Bitmap screen = new Bitmap(300, 300))
+			using (Graphics g = Graphics.FromImage(screen))
+				foreach (Control control in controls)
+				{
+					Bitmap[] drawn = new Bitmap[2];
+					for (int i = 0; i < 2; i++)
+					{
+						typeof(Control).GetMethod("OnPaint", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(control, new object[] { new PaintEventArgs(g, control.ClientRectangle) });
+						drawn[i] = Field<Bitmap>(control, "m_bmp");
+					}
+					Xunit.Assert.Same(drawn[0], drawn[1]);
+				}
 		}
 
 		/// <summary>A click on a control, as the stylus raises it</summary>

@@ -1,6 +1,5 @@
 using System;
 using System.Data;
-using System.Drawing;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
@@ -218,18 +217,7 @@ namespace ObtaNex.Tests
 		public void PickerPopupsPaintAnEmptyListAndKeepTheirBitmap()
 		{
 			m_picker.m_mealPicker.ClearList();
-			using (Bitmap screen = new Bitmap(300, 300))
-			using (Graphics g = Graphics.FromImage(screen))
-				foreach (Control popup in new Control[] { m_picker.m_foodPicker, m_picker.m_mealPicker })
-				{
-					Bitmap[] drawn = new Bitmap[2];
-					for (int i = 0; i < 2; i++)
-					{
-						typeof(Control).GetMethod("OnPaint", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(popup, new object[] { new PaintEventArgs(g, popup.ClientRectangle) });
-						drawn[i] = Dialogs.Field<Bitmap>(popup, "m_bmp");
-					}
-					Assert.Same(drawn[0], drawn[1]);
-				}
+			Dialogs.PaintKeepsBitmap(m_picker.m_foodPicker, m_picker.m_mealPicker);
 		}
 
 		[Fact]
