@@ -356,6 +356,7 @@ namespace ObtaNex
 
 			Graphics grfx = Graphics.FromImage(m_bmp);
 			DrawItems(grfx);
+			grfx.Dispose();
 			e.Graphics.DrawImage(m_bmp, 0, 0);
 		}
 
@@ -419,7 +420,7 @@ namespace ObtaNex
 		{
 			g.Clear(BackColor);
 			Rectangle rc = new Rectangle(0, 0, Width, Height - 25 - 1);
-			g.FillRectangle(new SolidBrush(Color.White), new Rectangle(0,20,Width, Height - 45));
+			using (SolidBrush whiteBrush = new SolidBrush(Color.White)) g.FillRectangle(whiteBrush, new Rectangle(0,20,Width, Height - 45));
 
 			SolidBrush brushText;
 			int maxY = 20;
@@ -497,7 +498,7 @@ namespace ObtaNex
 
 			rc.Height = Height - 45;
 			rc.Offset(0,20);
-			g.DrawRectangle(new Pen(Color.Black), rc);
+			using (Pen framePen = new Pen(Color.Black)) g.DrawRectangle(framePen, rc);
 		}
 
 		#endregion

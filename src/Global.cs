@@ -716,6 +716,10 @@ namespace ObtaNex
 				tcp.Connect(Settings.GetString("ServiceLocation"),80);
 				returnVal = true;
 			}
+			catch
+			{
+				returnVal = false;
+			}
 			finally
 			{
 				tcp.Close();

@@ -55,7 +55,7 @@ namespace ObtaNex
 			lock (this)
 			{
 				m_busy = true;
-				try { return Command(sql, args).ExecuteNonQuery(); }
+				try { using (SqlCeCommand cmd = Command(sql, args)) return cmd.ExecuteNonQuery(); }
 				finally { m_busy = false; }
 			}
 		}
@@ -69,7 +69,8 @@ namespace ObtaNex
 				try
 				{
 					DataSet ds = new DataSet();
-					new SqlCeDataAdapter(Command(sql, args)).Fill(ds, tableName);
+					using (SqlCeCommand cmd = Command(sql, args))
+						new SqlCeDataAdapter(cmd).Fill(ds, tableName);
 					return ds.Tables[tableName];
 				}
 				finally { m_busy = false; }

@@ -1177,6 +1177,7 @@ namespace ObtaNex
 			
 			m_progress.NextPosition("Completed...");
 			m_progress.Close();
+			changesInProgress = false;
 			
 		}
 		
@@ -1274,61 +1275,73 @@ namespace ObtaNex
 		#region events
 		private void udnGender_SelectedItemChanged(object sender, System.EventArgs e)
 		{
+			changesInProgress = true;
 			maintUser.Gender = (udnGender.Items[udnGender.SelectedIndex]).ToString();
 		}
 
 		private void txtFullName_TextChanged(object sender, System.EventArgs e)
 		{
+			changesInProgress = true;
 			maintUser.FullName = txtFullName.Text;
 		}
 
 		private void udnAge_ValueChanged(object sender, System.EventArgs e)
 		{
+			changesInProgress = true;
 			maintUser.AGE = (int)udnAge.Value;
 		}
 
 		private void udnRHeartRate_ValueChanged(object sender, System.EventArgs e)
 		{
+			changesInProgress = true;
 			maintUser.RestingHeartRate = (int)udnRHeartRate.Value;
 		}
 
 		private void udnMaxHeartRate_ValueChanged(object sender, System.EventArgs e)
 		{
+			changesInProgress = true;
 			maintUser.ActiveHeartRate = (int)udnMaxHeartRate.Value;
 		}
 
 		private void udnHeightMajor_ValueChanged(object sender, System.EventArgs e)
 		{
+			changesInProgress = true;
 			maintUser.HeightMajor = (int)udnHeightMajor.Value;
 		}
 
 		private void udnHeightMinor_ValueChanged(object sender, System.EventArgs e)
 		{
+			changesInProgress = true;
 			maintUser.HeightMinor = (int)udnHeightMinor.Value;
 		}
 
 		private void udnUnitMin_ValueChanged(object sender, System.EventArgs e)
 		{
+			changesInProgress = true;
 			maintUser.UnitMin = (double)udnUnitMin.Value;
 		}
 
 		private void udnUnitMax_ValueChanged(object sender, System.EventArgs e)
 		{
+			changesInProgress = true;
 			maintUser.UnitMax = (double)udnUnitMax.Value;
 		}
 		
 		private void udnReserveMin_ValueChanged(object sender, System.EventArgs e)
 		{
+			changesInProgress = true;
 			maintUser.ReserveMin = (double)udnReserveMin.Value;
 		}
 		
 		private void udnReserveMax_ValueChanged(object sender, System.EventArgs e)
 		{
+			changesInProgress = true;
 			maintUser.ReserveMax = (double)udnReserveMax.Value;
 		}
 
 		private void udnWeight_ValueChanged(object sender, System.EventArgs e)
 		{
+			changesInProgress = true;
 			maintUser.Weight = (double)udnWeight.Value;
 		}
 
@@ -1355,6 +1368,7 @@ namespace ObtaNex
 
 		private void udnUnitType_SelectedItemChanged(object sender, System.EventArgs e)
 		{
+			changesInProgress = true;
 			maintUser.UnitType = udnUnitType.Text;
 
 
@@ -1400,6 +1414,7 @@ namespace ObtaNex
 
 		private void btnCalcBMR_Click(object sender, System.EventArgs e)
 		{
+			changesInProgress = true;
 			maintUser.BMR = 0;
 
 			udnBMR.Value = (decimal)ObtaNex.Health.calcBMR(maintUser.WeightInKg,
@@ -1413,11 +1428,13 @@ namespace ObtaNex
 
 		private void udnBMR_ValueChanged(object sender, System.EventArgs e)
 		{
+			changesInProgress = true;
 			maintUser.BMR = (double)udnBMR.Value;
 		}
 
 		private void udnSecondaryType_SelectedItemChanged(object sender, System.EventArgs e)
 		{
+			changesInProgress = true;
 			maintUser.ReserveType = udnSecondaryType.Text;
 
 			switch (udnSecondaryType.Text.ToLower()) 
@@ -1462,53 +1479,67 @@ namespace ObtaNex
 
 		private void udnBodyFat_ValueChanged(object sender, System.EventArgs e)
 		{
+			changesInProgress = true;
 			maintUser.BodyFat = (double)udnBodyFat.Value;
 		}
 
 		private void txtCounterAName_TextChanged(object sender, System.EventArgs e)
 		{
+			changesInProgress = true;
 			maintUser.CounterAName = txtCounterAName.Text;
 		}
 
 		private void txtCounterBName_TextChanged(object sender, System.EventArgs e)
 		{
+			changesInProgress = true;
 			maintUser.CounterBName = txtCounterBName.Text;
 		}
 
 		private void txtCounterCName_TextChanged(object sender, System.EventArgs e)
 		{
+			changesInProgress = true;
 			maintUser.CounterCName = txtCounterCName.Text;
 		}
 
 		private void txtCounterDName_TextChanged(object sender, System.EventArgs e)
 		{
+			changesInProgress = true;
 			maintUser.CounterDName = txtCounterDName.Text;
 		}
 
 		private void cboCounterAIcon_SelectedIndexChanged(object sender, System.EventArgs e)
 		{
-			maintUser.CounterAIcon = (cboCounterAIcon.Items[cboCounterAIcon.SelectedIndex]).ToString();
+			changesInProgress = true;
+			if (cboCounterAIcon.SelectedIndex > -1)
+				maintUser.CounterAIcon = (cboCounterAIcon.Items[cboCounterAIcon.SelectedIndex]).ToString();
 		}
 
 		private void cboCounterBIcon_SelectedIndexChanged(object sender, System.EventArgs e)
 		{
-			maintUser.CounterBIcon = (cboCounterBIcon.Items[cboCounterBIcon.SelectedIndex]).ToString();
+			changesInProgress = true;
+			if (cboCounterBIcon.SelectedIndex > -1)
+				maintUser.CounterBIcon = (cboCounterBIcon.Items[cboCounterBIcon.SelectedIndex]).ToString();
 		}
 
 		private void cboCounterCIcon_SelectedIndexChanged(object sender, System.EventArgs e)
 		{
-			maintUser.CounterCIcon = (cboCounterCIcon.Items[cboCounterCIcon.SelectedIndex]).ToString();
+			changesInProgress = true;
+			if (cboCounterCIcon.SelectedIndex > -1)
+				maintUser.CounterCIcon = (cboCounterCIcon.Items[cboCounterCIcon.SelectedIndex]).ToString();
 		}
 
 		private void cboCounterDIcon_SelectedIndexChanged(object sender, System.EventArgs e)
 		{
-			maintUser.CounterDIcon = (cboCounterDIcon.Items[cboCounterDIcon.SelectedIndex]).ToString();
+			changesInProgress = true;
+			if (cboCounterDIcon.SelectedIndex > -1)
+				maintUser.CounterDIcon = (cboCounterDIcon.Items[cboCounterDIcon.SelectedIndex]).ToString();
 		}
 
 
 
 		private void dtmGoalDate_ValueChanged(object sender, System.EventArgs e)
 		{
+			changesInProgress = true;
 			DateTime checkDate = System.DateTime.Now;
 			if (dtmGoalDate.Value.CompareTo(checkDate) > 0)
 			{
@@ -1661,6 +1692,7 @@ namespace ObtaNex
 			}			
 				
 			maintUser.UpdateUser();
+			changesInProgress = false;
 			if (isNewUser)
 			{
 				ObtaNex.Global.UserList[maintUser.FullName] = maintUser.ID;
@@ -1679,26 +1711,31 @@ namespace ObtaNex
 
 		private void udnWeight_ValueChanged_1(object sender, System.EventArgs e)
 		{
+			changesInProgress = true;
 			maintUser.Weight = (double)udnWeight.Value;
 		}
 
 		private void udnGoalWeight_ValueChanged(object sender, System.EventArgs e)
 		{
+			changesInProgress = true;
 			maintUser.GoalWeight = (double)udnGoalWeight.Value;
 		}
 
 		private void udnTargetCarb_ValueChanged(object sender, System.EventArgs e)
 		{
+			changesInProgress = true;
 			maintUser.TargetCarb = (double)udnTargetCarb.Value;
 		}
 
 		private void udnTargetFat_ValueChanged(object sender, System.EventArgs e)
 		{
+			changesInProgress = true;
 			maintUser.TargetFat = (double)udnTargetFat.Value;
 		}
 
 		private void udnTargetPro_ValueChanged(object sender, System.EventArgs e)
 		{
+			changesInProgress = true;
 			maintUser.TargetPro = (double)udnTargetPro.Value;
 		}
 

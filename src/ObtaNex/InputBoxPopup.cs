@@ -120,8 +120,10 @@ namespace ObtaNex
             CreateMemoryBitmap();
 
             Graphics mbmpg = Graphics.FromImage(m_bmp);
+            mbmpg.Clear(BackColor);
 
             DrawItems(mbmpg);
+            mbmpg.Dispose();
 
             e.Graphics.DrawImage(m_bmp, 0, 0);
 
@@ -156,6 +158,12 @@ namespace ObtaNex
             }
         }
 
+        protected override void OnMouseDown(MouseEventArgs e)
+        {
+            base.OnMouseDown(e);
+            this.MouseDownPoint = new Point(e.X, e.Y);
+        }
+
         protected override void OnMouseUp(MouseEventArgs e)
         {
             base.OnMouseUp(e);
@@ -173,7 +181,7 @@ namespace ObtaNex
 
             {
                 //4 Input box Title
-                g.DrawString(m_prompt, m_fontName, m_brushHdrText, Const.Prompt, Const.headersize);
+                g.DrawString(m_prompt, m_fontName, m_brushHdrText, Const.Prompt, Const.headersize + 16);
 
             }
         }
@@ -243,7 +251,7 @@ namespace ObtaNex
         private void txtInput_TextChanged(object sender, System.EventArgs e)
         {
             Invalidate();
-            m_prompt = txtInput.Text;
+            m_Value = txtInput.Text;
             if (DataChanged != null)
                 DataChanged(this, e);
         }

@@ -341,16 +341,23 @@ namespace ObtaNex
 
             // m_brushFore
             if (null == m_brushFore || m_brushFore.Color != this.ForeColor)
+            {
+                if (null != m_brushFore)
+                    m_brushFore.Dispose();
                 m_brushFore = new SolidBrush(this.ForeColor);
+            }
 
             // m_brushDisabled
             if (null == m_brushDisabled)
                 m_brushDisabled = new SolidBrush(SystemColors.GrayText);
             
-            m_labelFont = new Font(Const.FontName, Const.FontSize, FontStyle.Bold);
-            m_smallLabelFont = new Font(Const.FontName, Const.FontSize, FontStyle.Regular);
-            m_smallFont = new Font(Const.FontName, Const.SmallFontSize, FontStyle.Regular);
-            m_medFont = new Font(Const.FontName, Const.MediumFontSize, FontStyle.Regular);
+            if (null == m_labelFont)
+            {
+                m_labelFont = new Font(Const.FontName, Const.FontSize, FontStyle.Bold);
+                m_smallLabelFont = new Font(Const.FontName, Const.FontSize, FontStyle.Regular);
+                m_smallFont = new Font(Const.FontName, Const.SmallFontSize, FontStyle.Regular);
+                m_medFont = new Font(Const.FontName, Const.MediumFontSize, FontStyle.Regular);
+            }
         }
 
         private void InitDownloadList()

@@ -158,6 +158,7 @@ namespace ObtaNex
 			}
 			catch(Exception ex)
 			{
+				m_progress.Hide();
 				Global.HandleError(this, ex);
 			}
 		}
