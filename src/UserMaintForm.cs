@@ -1186,6 +1186,7 @@ namespace ObtaNex
 		{
 			LoadUsers();
 			tabControl.SelectedIndex = 0;
+			changesInProgress = false;
 			Update();
 		}		
 		
