@@ -689,7 +689,7 @@ namespace ObtaNex
 		private System.Windows.Forms.ComboBox cboAudioMode;
 		private System.Windows.Forms.CheckBox cbxSync;
 		private System.Windows.Forms.Label lblGoalDate;
-		private ObtaNex.DateTimePicker dtmGoalDate;
+		private DateTimePicker dtmGoalDate;
 		private System.Windows.Forms.Label label50;
 		private System.Windows.Forms.ComboBox cboGoalType;
 		private System.Windows.Forms.Button button1;
