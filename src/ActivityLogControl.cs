@@ -271,7 +271,7 @@ namespace ObtaNex
 			}
 		}
 
-		public ActivityLogItem SelectedFoolLogItem
+		public ActivityLogItem SelectedActivityLogItem
 		{
 			get
 			{

@@ -147,8 +147,8 @@ namespace ObtaNex
 		
 		public event EventHandler CloseUp;
 		public event EventHandler ValueChanged;
-        public event EventHandler DeleteFood;
-        public event EventHandler EditFood;
+        public event EventHandler DeleteActivity;
+        public event EventHandler EditActivity;
 
 
 		public string Value
@@ -244,17 +244,17 @@ namespace ObtaNex
                 switch (ButtonHitTest(e.X, e.Y))
                 {
                     case 2:
-                        if (DeleteFood != null)
+                        if (DeleteActivity != null)
                         {
                             this.Hide();
-                            DeleteFood(this, EventArgs.Empty);
+                            DeleteActivity(this, EventArgs.Empty);
                         }
                         break;
                     case 1:
-                        if (EditFood != null)
+                        if (EditActivity != null)
                         {
                             this.Hide();
-                            EditFood(this, EventArgs.Empty);
+                            EditActivity(this, EventArgs.Empty);
                         }
                         break;
                     default:

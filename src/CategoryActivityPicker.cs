@@ -139,8 +139,8 @@ namespace ObtaNex
 			m_categoryPicker.ValueChanged += new EventHandler(OnCategoryPickerValueChanged);
 			m_ActivityPicker.CloseUp += new EventHandler(OnActivityPickerCloseUp);
 			m_ActivityPicker.ValueChanged += new EventHandler(OnActivityPickerValueChanged);
-			m_ActivityPicker.DeleteFood += new EventHandler(OnActivityPickerDelete);
-			m_ActivityPicker.EditFood += new EventHandler(OnActivityPickerEdit);
+			m_ActivityPicker.DeleteActivity += new EventHandler(OnActivityPickerDelete);
+			m_ActivityPicker.EditActivity += new EventHandler(OnActivityPickerEdit);
 			m_ActivityDetailPopup.DetailsChanged += new EventHandler(m_ActivityDetailPopup_DetailsChanged);
 			m_ActivityDetailPopup.CloseUp += new EventHandler(m_ActivityDetailPopup_CloseUp);
 			m_ActivityDetailPopup.DataChanged += new EventHandler(m_ActivityDetailPopup_DataChanged);

@@ -15,7 +15,7 @@ namespace ObtaNex
 		public event EventHandler LogItemSelected;
 
 		private ArrayList m_list;		// item list
-		private int m_topItem;			// First visible itemo
+		private int m_topItem;			// First visible item
 		private Double m_totalUnits;    //Total units for logitems in list
 		private int m_visibleCount;		// Visible item count
 		private int m_itemHeight;		// Height of each item
@@ -124,7 +124,7 @@ namespace ObtaNex
                 return info.FoodID;
             }
         }
-        public FoodLogItem SelectedFoolLogItem
+        public FoodLogItem SelectedFoodLogItem
         {
             get
             {

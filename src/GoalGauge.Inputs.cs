@@ -63,8 +63,8 @@ namespace ObtaNex
             /// <summary>Pages of the Today tab's strip</summary>
             public class ModeState
             {
-                public const int BIOMETRIC = 0;
-                public const int COUNTERS = 1;
+                public const int COUNTERS = 0;
+                public const int BIOMETRIC = 1;
             }
 
             /// <summary>Entries of the chart range combo</summary>

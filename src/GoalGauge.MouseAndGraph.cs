@@ -53,7 +53,7 @@ namespace ObtaNex {
       switch (this.m_mode) {
         case Const.Mode.TODAY:
           switch (this.m_modeState) {
-            case Const.ModeState.BIOMETRIC:
+            case Const.ModeState.COUNTERS:
               if (this.m_rcModeStateButton[1 - this.m_modeState].Contains(e.X, e.Y)) {
                 this.m_modeState = 1 - this.m_modeState;
                 Global.PlaySound("bio.wav");
@@ -71,7 +71,7 @@ namespace ObtaNex {
                 this.CounterDMenu.Show(this, new Point(e.X, e.Y));
               }
               break;
-            case Const.ModeState.COUNTERS:
+            case Const.ModeState.BIOMETRIC:
               if (this.m_rcModeStateButton[1 - this.m_modeState].Contains(e.X, e.Y)) {
                 this.m_modeState = 1 - this.m_modeState;
                 Global.PlaySound("counters.wav");
@@ -203,7 +203,7 @@ namespace ObtaNex {
     private void GetGraphData(object val) {
       while (this.m_loadingGraphData) {
         try {
-          // wait for database to OnlineButtonClicked free
+          // wait for database to be free
           while (Global.Data.Local.DatabaseBusy || Global.Data.Local.m_con.State == ConnectionState.Connecting || Global.Data.Local.m_con.State == ConnectionState.Executing || Global.Data.Local.m_con.State == ConnectionState.Fetching) {
             Thread.Sleep(1000);
           }

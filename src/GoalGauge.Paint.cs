@@ -43,7 +43,7 @@ namespace ObtaNex
 
 			switch (m_mode)
 			{
-				case 0:
+				case Const.Mode.TODAY:
 					cboSummaryRange.Hide();
 					cboDateRange.Hide();
 					cboChartType.Hide();
@@ -52,9 +52,9 @@ namespace ObtaNex
 					m_secondaryBar= Global.Settings.GetString("SecondaryBar");
 					m_goalBar= Global.Settings.GetString("GoalBar");
 
-					m_graphics.DrawImage(m_modeBitmap[1], new Rectangle(0, 0, this.Width, this.Height),0, 0, ((Image)m_modeBitmap[1]).Width, ((Image)m_modeBitmap[1]).Height, GraphicsUnit.Pixel, m_RedBmpAttributes);		
-					m_graphics.DrawImage(m_modeBitmap[2], new Rectangle(0, 0, this.Width, this.Height), 0, 0, ((Image)m_modeBitmap[2]).Width, ((Image)m_modeBitmap[2]).Height, GraphicsUnit.Pixel, m_RedBmpAttributes);		
-					m_graphics.DrawImage(m_modeBitmap[m_mode], new Rectangle(0, 0, this.Width, this.Height), 0, 0, ((Image)m_modeBitmap[m_mode]).Width, ((Image)m_modeBitmap[m_mode]).Height, GraphicsUnit.Pixel, m_RedBmpAttributes);		
+					m_graphics.DrawImage(m_modeBitmap[1], new Rectangle(0, 0, this.Width, this.Height),0, 0, m_modeBitmap[1].Width, m_modeBitmap[1].Height, GraphicsUnit.Pixel, m_RedBmpAttributes);		
+					m_graphics.DrawImage(m_modeBitmap[2], new Rectangle(0, 0, this.Width, this.Height), 0, 0, m_modeBitmap[2].Width, m_modeBitmap[2].Height, GraphicsUnit.Pixel, m_RedBmpAttributes);		
+					m_graphics.DrawImage(m_modeBitmap[m_mode], new Rectangle(0, 0, this.Width, this.Height), 0, 0, m_modeBitmap[m_mode].Width, m_modeBitmap[m_mode].Height, GraphicsUnit.Pixel, m_RedBmpAttributes);		
 							
 					s="";
 					switch (Global.ActiveUser.UnitType.ToLower())
@@ -130,9 +130,9 @@ namespace ObtaNex
 
 					switch (m_modeState)
 					{
-						case 0:
-							m_graphics.DrawImage(m_StateMenu[(1-m_modeState)],new Rectangle(Const.blind.X,Const.blind.Y,((Image)m_StateMenu[(1-m_modeState)]).Width,((Image)m_StateMenu[(1-m_modeState)]).Height),0,0,((Image)m_StateMenu[(1-m_modeState)]).Width,((Image)m_StateMenu[(1-m_modeState)]).Height, GraphicsUnit.Pixel,m_BmpAttributes);
-							m_graphics.DrawImage(m_StateMenu[m_modeState],new Rectangle(Const.blind.X,Const.blind.Y,((Image)m_StateMenu[m_modeState]).Width,((Image)m_StateMenu[m_modeState]).Height),0,0,((Image)m_StateMenu[m_modeState]).Width,((Image)m_StateMenu[m_modeState]).Height, GraphicsUnit.Pixel,m_BmpAttributes);					
+						case Const.ModeState.COUNTERS:
+							m_graphics.DrawImage(m_StateMenu[(1-m_modeState)],new Rectangle(Const.blind.X,Const.blind.Y,m_StateMenu[(1-m_modeState)].Width,m_StateMenu[(1-m_modeState)].Height),0,0,m_StateMenu[(1-m_modeState)].Width,m_StateMenu[(1-m_modeState)].Height, GraphicsUnit.Pixel,m_BmpAttributes);
+							m_graphics.DrawImage(m_StateMenu[m_modeState],new Rectangle(Const.blind.X,Const.blind.Y,m_StateMenu[m_modeState].Width,m_StateMenu[m_modeState].Height),0,0,m_StateMenu[m_modeState].Width,m_StateMenu[m_modeState].Height, GraphicsUnit.Pixel,m_BmpAttributes);					
 						
 							m_graphics.DrawString(Const.lblBio, m_medFont, new SolidBrush (Const.BorderColor), Const.blind.X+32, Const.blind.Y+3);
 							m_graphics.DrawString(Const.lblCounters, m_medFont, new SolidBrush (Const.BorderColor), Const.blind.X+5, Const.blind.Y+3);
@@ -140,32 +140,32 @@ namespace ObtaNex
 							// Here are the counters
 							string CounterAValue=m_CounterA.ToString();
 							m_graphics.DrawImage(m_RectButton[1],Const.CounterAButton,0,0,Const.CounterAButton.Width,Const.CounterAButton.Height,GraphicsUnit.Pixel,m_RedBmpAttributes);
-							m_graphics.DrawImage(m_Icons[2],new Rectangle(Const.CounterAButton.X+5,Const.CounterAButton.Y+2,20,20),0,0,((Image)m_Icons[2]).Width,((Image)m_Icons[2]).Height, GraphicsUnit.Pixel,m_BmpAttributes);
+							m_graphics.DrawImage(m_Icons[2],new Rectangle(Const.CounterAButton.X+5,Const.CounterAButton.Y+2,20,20),0,0,m_Icons[2].Width,m_Icons[2].Height, GraphicsUnit.Pixel,m_BmpAttributes);
 							m_graphics.DrawString(CounterAValue, m_labelFont, m_brushFore, Const.CounterAButton.Right-((int)(m_graphics.MeasureString(CounterAValue, m_labelFont).ToSize().Width/2)+13),Const.CounterAButton.Top + (Const.CounterAButton.Height - (int)m_graphics.MeasureString(CounterAValue, m_labelFont).ToSize().Height) / 2);
 							m_graphics.DrawString(a, m_medFont, m_brushFore, Const.CounterAButton.Left+(Const.CounterAButton.Width/2-((int)(m_graphics.MeasureString(a, m_medFont)).Width/2)),Const.CounterAButton.Top-((int)(m_graphics.MeasureString(a, m_medFont)).Height-1));
 						
 							string CounterBValue=m_CounterB.ToString();
 							m_graphics.DrawImage(m_RectButton[1],Const.CounterBButton,0,0,Const.CounterBButton.Width,Const.CounterBButton.Height,GraphicsUnit.Pixel,m_RedBmpAttributes);
-							m_graphics.DrawImage(m_Icons[0],new Rectangle(Const.CounterBButton.X+5,Const.CounterBButton.Y+2,20,20),0,0,((Image)m_Icons[0]).Width,((Image)m_Icons[0]).Height, GraphicsUnit.Pixel,m_BmpAttributes);
+							m_graphics.DrawImage(m_Icons[0],new Rectangle(Const.CounterBButton.X+5,Const.CounterBButton.Y+2,20,20),0,0,m_Icons[0].Width,m_Icons[0].Height, GraphicsUnit.Pixel,m_BmpAttributes);
 							m_graphics.DrawString(CounterBValue, m_labelFont, m_brushFore, Const.CounterBButton.Right-((int)(m_graphics.MeasureString(CounterBValue, m_labelFont).ToSize().Width/2)+13),Const.CounterBButton.Top + (Const.CounterBButton.Height - (int)m_graphics.MeasureString(CounterBValue, m_labelFont).ToSize().Height) / 2);
 							m_graphics.DrawString(ff, m_medFont, m_brushFore, Const.CounterBButton.Left+(Const.CounterBButton.Width/2-((int)(m_graphics.MeasureString(ff, m_medFont)).Width/2)),Const.CounterBButton.Top-((int)(m_graphics.MeasureString(ff, m_medFont)).Height-1));
 
 							string CounterCValue=m_CounterC.ToString();
 							m_graphics.DrawImage(m_RectButton[1],Const.CounterCButton,0,0,Const.CounterCButton.Width,Const.CounterCButton.Height,GraphicsUnit.Pixel,m_RedBmpAttributes);
-							m_graphics.DrawImage(m_Icons[1],new Rectangle(Const.CounterCButton.X+5,Const.CounterCButton.Y+2,20,20),0,0,((Image)m_Icons[1]).Width,((Image)m_Icons[1]).Height, GraphicsUnit.Pixel,m_BmpAttributes);
+							m_graphics.DrawImage(m_Icons[1],new Rectangle(Const.CounterCButton.X+5,Const.CounterCButton.Y+2,20,20),0,0,m_Icons[1].Width,m_Icons[1].Height, GraphicsUnit.Pixel,m_BmpAttributes);
 							m_graphics.DrawString(CounterCValue, m_labelFont, m_brushFore, Const.CounterCButton.Right-((int)(m_graphics.MeasureString(CounterCValue, m_labelFont).ToSize().Width/2)+13),Const.CounterCButton.Top + (Const.CounterCButton.Height - (int)m_graphics.MeasureString(CounterCValue, m_labelFont).ToSize().Height) / 2);
 							m_graphics.DrawString(gg, m_medFont, m_brushFore, Const.CounterCButton.Left+(Const.CounterCButton.Width/2-((int)(m_graphics.MeasureString(gg, m_medFont)).Width/2)),Const.CounterCButton.Top-((int)(m_graphics.MeasureString(gg, m_medFont)).Height-1));
 						
 							string CounterDValue=m_CounterD.ToString();
 							m_graphics.DrawImage(m_RectButton[1],Const.CounterDButton,0,0,Const.CounterDButton.Width,Const.CounterDButton.Height,GraphicsUnit.Pixel,m_RedBmpAttributes);
-							m_graphics.DrawImage(m_Icons[3],new Rectangle(Const.CounterDButton.X+5,Const.CounterDButton.Y+2,20,20),0,0,((Image)m_Icons[3]).Width,((Image)m_Icons[3]).Height, GraphicsUnit.Pixel,m_BmpAttributes);
+							m_graphics.DrawImage(m_Icons[3],new Rectangle(Const.CounterDButton.X+5,Const.CounterDButton.Y+2,20,20),0,0,m_Icons[3].Width,m_Icons[3].Height, GraphicsUnit.Pixel,m_BmpAttributes);
 							m_graphics.DrawString(CounterDValue, m_labelFont, m_brushFore, Const.CounterDButton.Right-((int)(m_graphics.MeasureString(CounterDValue, m_labelFont).ToSize().Width/2)+13),Const.CounterDButton.Top + (Const.CounterDButton.Height - (int)m_graphics.MeasureString(CounterDValue, m_labelFont).ToSize().Height) / 2);
 							m_graphics.DrawString(h, m_medFont, m_brushFore, Const.CounterDButton.Left+(Const.CounterDButton.Width/2-((int)(m_graphics.MeasureString(h, m_medFont)).Width/2)),Const.CounterDButton.Top-((int)(m_graphics.MeasureString(h, m_medFont)).Height-1));
 						
 						break;
-						case 1:
-							m_graphics.DrawImage(m_StateMenu[(1-m_modeState)],new Rectangle(Const.blind.X,Const.blind.Y,((Image)m_StateMenu[(1-m_modeState)]).Width,((Image)m_StateMenu[(1-m_modeState)]).Height),0,0,((Image)m_StateMenu[(1-m_modeState)]).Width,((Image)m_StateMenu[(1-m_modeState)]).Height, GraphicsUnit.Pixel,m_BmpAttributes);
-							m_graphics.DrawImage(m_StateMenu[m_modeState],new Rectangle(Const.blind.X,Const.blind.Y,((Image)m_StateMenu[m_modeState]).Width,((Image)m_StateMenu[m_modeState]).Height),0,0,((Image)m_StateMenu[m_modeState]).Width,((Image)m_StateMenu[m_modeState]).Height, GraphicsUnit.Pixel,m_BmpAttributes);					
+						case Const.ModeState.BIOMETRIC:
+							m_graphics.DrawImage(m_StateMenu[(1-m_modeState)],new Rectangle(Const.blind.X,Const.blind.Y,m_StateMenu[(1-m_modeState)].Width,m_StateMenu[(1-m_modeState)].Height),0,0,m_StateMenu[(1-m_modeState)].Width,m_StateMenu[(1-m_modeState)].Height, GraphicsUnit.Pixel,m_BmpAttributes);
+							m_graphics.DrawImage(m_StateMenu[m_modeState],new Rectangle(Const.blind.X,Const.blind.Y,m_StateMenu[m_modeState].Width,m_StateMenu[m_modeState].Height),0,0,m_StateMenu[m_modeState].Width,m_StateMenu[m_modeState].Height, GraphicsUnit.Pixel,m_BmpAttributes);					
 						
 							m_graphics.DrawString(Const.lblBio, m_medFont, new SolidBrush (Const.BorderColor), Const.blind.X+32, Const.blind.Y+3);
 							m_graphics.DrawString(Const.lblCounters, m_medFont, new SolidBrush (Const.BorderColor), Const.blind.X+5, Const.blind.Y+3);
@@ -215,12 +215,12 @@ namespace ObtaNex
 					
 					break;
 									
-				case 1:
+				case Const.Mode.CHART:
 					cboSummaryRange.Hide();
 					hLine.Hide();
-					m_graphics.DrawImage(m_modeBitmap[0], new Rectangle(0, 0, this.Width, this.Height),0, 0, ((Image)m_modeBitmap[0]).Width, ((Image)m_modeBitmap[0]).Height, GraphicsUnit.Pixel, m_RedBmpAttributes);		
-					m_graphics.DrawImage(m_modeBitmap[2], new Rectangle(0, 0, this.Width, this.Height), 0, 0, ((Image)m_modeBitmap[2]).Width, ((Image)m_modeBitmap[2]).Height, GraphicsUnit.Pixel, m_RedBmpAttributes);		
-					m_graphics.DrawImage(m_modeBitmap[m_mode], new Rectangle(0, 0, this.Width, this.Height), 0, 0, ((Image)m_modeBitmap[m_mode]).Width, ((Image)m_modeBitmap[m_mode]).Height, GraphicsUnit.Pixel, m_RedBmpAttributes);		
+					m_graphics.DrawImage(m_modeBitmap[0], new Rectangle(0, 0, this.Width, this.Height),0, 0, m_modeBitmap[0].Width, m_modeBitmap[0].Height, GraphicsUnit.Pixel, m_RedBmpAttributes);		
+					m_graphics.DrawImage(m_modeBitmap[2], new Rectangle(0, 0, this.Width, this.Height), 0, 0, m_modeBitmap[2].Width, m_modeBitmap[2].Height, GraphicsUnit.Pixel, m_RedBmpAttributes);		
+					m_graphics.DrawImage(m_modeBitmap[m_mode], new Rectangle(0, 0, this.Width, this.Height), 0, 0, m_modeBitmap[m_mode].Width, m_modeBitmap[m_mode].Height, GraphicsUnit.Pixel, m_RedBmpAttributes);		
 
 					if(m_ChartDataLoaded)
 					{
@@ -527,14 +527,14 @@ namespace ObtaNex
 					m_graphics.DrawImage(m_Icons[5],Const.SyncButton,0,0,19,19,GraphicsUnit.Pixel,m_BmpAttributes);
 					break;
 
-				case 2:
+				case Const.Mode.SUMMARY:
 					cboDateRange.Hide();
 					cboChartType.Hide();
 					hLine.Hide();
 					
-					m_graphics.DrawImage(m_modeBitmap[0], new Rectangle(0, 0, this.Width, this.Height),0, 0, ((Image)m_modeBitmap[0]).Width, ((Image)m_modeBitmap[0]).Height, GraphicsUnit.Pixel, m_RedBmpAttributes);		
-					m_graphics.DrawImage(m_modeBitmap[1], new Rectangle(0, 0, this.Width, this.Height),0, 0, ((Image)m_modeBitmap[1]).Width, ((Image)m_modeBitmap[1]).Height, GraphicsUnit.Pixel, m_RedBmpAttributes);		
-					m_graphics.DrawImage(m_modeBitmap[m_mode], new Rectangle(0, 0, this.Width, this.Height), 0, 0, ((Image)m_modeBitmap[m_mode]).Width, ((Image)m_modeBitmap[m_mode]).Height, GraphicsUnit.Pixel, m_RedBmpAttributes);		
+					m_graphics.DrawImage(m_modeBitmap[0], new Rectangle(0, 0, this.Width, this.Height),0, 0, m_modeBitmap[0].Width, m_modeBitmap[0].Height, GraphicsUnit.Pixel, m_RedBmpAttributes);		
+					m_graphics.DrawImage(m_modeBitmap[1], new Rectangle(0, 0, this.Width, this.Height),0, 0, m_modeBitmap[1].Width, m_modeBitmap[1].Height, GraphicsUnit.Pixel, m_RedBmpAttributes);		
+					m_graphics.DrawImage(m_modeBitmap[m_mode], new Rectangle(0, 0, this.Width, this.Height), 0, 0, m_modeBitmap[m_mode].Width, m_modeBitmap[m_mode].Height, GraphicsUnit.Pixel, m_RedBmpAttributes);		
 
 					if(!cboSummaryRange.Visible){DisplayCboSummaryRange();}
 					DrawSummary(m_graphics);

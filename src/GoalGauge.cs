@@ -277,8 +277,8 @@ public partial class GoalGauge : System.Windows.Forms.Control
     m_RedBmpAttributes.SetColorKey( Color.Red, Color.Red );
     
     // Default settings
-    m_mode = 0;
-    m_modeState = 0;
+    m_mode = Const.Mode.TODAY;
+    m_modeState = Const.ModeState.COUNTERS;
     
     // Create the TodayDayPicker
     m_TodayDayPicker.CloseUp += new EventHandler(OnTodayDayPickerCloseUp);

@@ -36,7 +36,7 @@ namespace ObtaNex
 		private MenuItem menuItem9;
 		private MenuItem menuItem12;
 		private MenuItem menuDBBackup;
-		private MenuItem manuAbout;
+		private MenuItem menuAbout;
 		private MenuItem menuRegister;
 		private MenuItem menuWebsite;
 		private MenuItem menuEmail;
@@ -112,7 +112,7 @@ namespace ObtaNex
 			this.menuItem15 = new System.Windows.Forms.MenuItem();
 			this.menuItem10 = new System.Windows.Forms.MenuItem();
 			this.menuItem9 = new System.Windows.Forms.MenuItem();
-			this.manuAbout = new System.Windows.Forms.MenuItem();
+			this.menuAbout = new System.Windows.Forms.MenuItem();
 			this.menuRegister = new System.Windows.Forms.MenuItem();
 			this.menuItem12 = new System.Windows.Forms.MenuItem();
 			this.menuWebsite = new System.Windows.Forms.MenuItem();
@@ -250,15 +250,15 @@ namespace ObtaNex
 			// 
 			// menuItem9
 			// 
-			this.menuItem9.MenuItems.Add(this.manuAbout);
+			this.menuItem9.MenuItems.Add(this.menuAbout);
 			this.menuItem9.MenuItems.Add(this.menuRegister);
 			this.menuItem9.MenuItems.Add(this.menuItem12);
 			this.menuItem9.Text = "Info";
 			// 
-			// manuAbout
+			// menuAbout
 			// 
-			this.manuAbout.Text = "About";
-			this.manuAbout.Click += new System.EventHandler(this.manuAbout_Click);
+			this.menuAbout.Text = "About";
+			this.menuAbout.Click += new System.EventHandler(this.menuAbout_Click);
 			// 
 			// menuRegister
 			// 
@@ -723,7 +723,7 @@ namespace ObtaNex
 			}
 		}
 
-		private void manuAbout_Click(object sender, System.EventArgs e) 
+		private void menuAbout_Click(object sender, System.EventArgs e) 
 		{
 			MessageBox.Show("ValteRia \n ©2003 DraroNix\n ver." + Assembly.GetExecutingAssembly().GetName().Version.ToString(),"About",  MessageBoxButtons.OK, MessageBoxIcon.None, MessageBoxDefaultButton.Button1) ;
 		}

@@ -52,7 +52,7 @@ namespace ObtaNex
 			public static int DropDownButtonSize = 35;
 
 			public static int qtyBoxCol = 50;
-			public static int qyuBoxSize = 100;
+			public static int qtyBoxSize = 100;
 			public static int PortionPointsBox = 30;
 
 			public static int DescriptionTextLimit = 35;
@@ -196,7 +196,7 @@ namespace ObtaNex
 			m_qtyBox.Left = Const.qtyBoxCol;
 			m_qtyBox.Top = 23;
 			m_qtyBox.Text = "";
-			m_qtyBox.Width = Const.qyuBoxSize;
+			m_qtyBox.Width = Const.qtyBoxSize;
 			m_qtyBox.ReadOnly = true;
 			m_qtyBox.BackColor = System.Drawing.Color.Red;
 			m_qtyBox.ForeColor = System.Drawing.Color.Yellow;
