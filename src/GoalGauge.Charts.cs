@@ -170,7 +170,7 @@ namespace ObtaNex
                     if (drawGrid && lPos != ChartLabelPosition.None)
                     {
                         int barOffset = window.Height / numRangeVals;
-                        double amountOffset = (double)(max - min) / (double)numRangeVals;
+                        double amountOffset = (max - min) / numRangeVals;
                         amountOffset = Math.Round(amountOffset, 1);
                         for (int i = 0; i < numRangeVals; i++)
                         {
@@ -200,7 +200,7 @@ namespace ObtaNex
                                 double incRange2 = (double)window.Width / (double)(pixelDisplay + 1);
                                 for (int i = 0; i < pixelDisplay + 1; i++)
                                 {
-                                    int pixelOff2 = window.Left + (int)(incRange2 * (double)i);
+                                    int pixelOff2 = window.Left + (int)(incRange2 * i);
 
                                     #region GridLines...
                                     if (drawGrid)
@@ -245,7 +245,7 @@ namespace ObtaNex
 
                                 for (int i = 0; i < pixelDisplay + 1; i++)
                                 {
-                                    int pixelOff2 = window.Left + (int)(incRange2 * (double)i) + 6;
+                                    int pixelOff2 = window.Left + (int)(incRange2 * i) + 6;
 
                                     #region GridLines
                                     if (drawGrid)
@@ -387,7 +387,7 @@ namespace ObtaNex
                 double complete_ang = 360.0;
                 double[,] pozy = new double[NumOfSprite + 1, 3];
 
-                Font font = new Font("Arial", (float)8, FontStyle.Regular);
+                Font font = new Font(Const.FontName, Const.FontSize, FontStyle.Regular);
                 SolidBrush content = new SolidBrush(Color.Black);
 
                 double sum = 0;
@@ -400,10 +400,10 @@ namespace ObtaNex
                 string[] displayPercnts = new string[values.Length];
                 for (int i = 0; i < values.Length; i++)
                 {
-                    tempArray[i] = (double)values[i] / (double)sum * complete_ang;
+                    tempArray[i] = values[i] / sum * complete_ang;
                     if (values[i] > 0)
                     {
-                        displayPercnts[i] = Convert.ToString(Math.Round(((double)values[i] / (double)sum) * 100, 1)) + "%";
+                        displayPercnts[i] = Convert.ToString(Math.Round((values[i] / sum) * 100, 1)) + "%";
                     }
                     else
                     {
@@ -678,10 +678,9 @@ namespace ObtaNex
         double calculate_offset(double cum_ang, double r_temp)
         {
             double h;
-            double cos_ang_t = (double)(Math.Cos(cum_ang * (Math.PI * 2) / 360));
+            double cos_ang_t = Math.Cos(cum_ang * (Math.PI * 2) / 360);
             h = (r_temp / cos_ang_t);
-            double temp_offset = (double)(Math.Sqrt(h * h - r_temp * r_temp));
-            return temp_offset;
+            return Math.Sqrt(h * h - r_temp * r_temp);
         }
         #endregion
 

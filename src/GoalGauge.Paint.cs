@@ -141,25 +141,25 @@ namespace ObtaNex
 							string CounterAValue=m_CounterA.ToString();
 							m_graphics.DrawImage(m_RectButton[1],Const.CounterAButton,0,0,Const.CounterAButton.Width,Const.CounterAButton.Height,GraphicsUnit.Pixel,m_RedBmpAttributes);
 							m_graphics.DrawImage(m_Icons[2],new Rectangle(Const.CounterAButton.X+5,Const.CounterAButton.Y+2,20,20),0,0,m_Icons[2].Width,m_Icons[2].Height, GraphicsUnit.Pixel,m_BmpAttributes);
-							m_graphics.DrawString(CounterAValue, m_labelFont, m_brushFore, Const.CounterAButton.Right-((int)(m_graphics.MeasureString(CounterAValue, m_labelFont).ToSize().Width/2)+13),Const.CounterAButton.Top + (Const.CounterAButton.Height - (int)m_graphics.MeasureString(CounterAValue, m_labelFont).ToSize().Height) / 2);
+							m_graphics.DrawString(CounterAValue, m_labelFont, m_brushFore, Const.CounterAButton.Right-((m_graphics.MeasureString(CounterAValue, m_labelFont).ToSize().Width/2)+13),Const.CounterAButton.Top + (Const.CounterAButton.Height - m_graphics.MeasureString(CounterAValue, m_labelFont).ToSize().Height) / 2);
 							m_graphics.DrawString(a, m_medFont, m_brushFore, Const.CounterAButton.Left+(Const.CounterAButton.Width/2-((int)(m_graphics.MeasureString(a, m_medFont)).Width/2)),Const.CounterAButton.Top-((int)(m_graphics.MeasureString(a, m_medFont)).Height-1));
 						
 							string CounterBValue=m_CounterB.ToString();
 							m_graphics.DrawImage(m_RectButton[1],Const.CounterBButton,0,0,Const.CounterBButton.Width,Const.CounterBButton.Height,GraphicsUnit.Pixel,m_RedBmpAttributes);
 							m_graphics.DrawImage(m_Icons[0],new Rectangle(Const.CounterBButton.X+5,Const.CounterBButton.Y+2,20,20),0,0,m_Icons[0].Width,m_Icons[0].Height, GraphicsUnit.Pixel,m_BmpAttributes);
-							m_graphics.DrawString(CounterBValue, m_labelFont, m_brushFore, Const.CounterBButton.Right-((int)(m_graphics.MeasureString(CounterBValue, m_labelFont).ToSize().Width/2)+13),Const.CounterBButton.Top + (Const.CounterBButton.Height - (int)m_graphics.MeasureString(CounterBValue, m_labelFont).ToSize().Height) / 2);
+							m_graphics.DrawString(CounterBValue, m_labelFont, m_brushFore, Const.CounterBButton.Right-((m_graphics.MeasureString(CounterBValue, m_labelFont).ToSize().Width/2)+13),Const.CounterBButton.Top + (Const.CounterBButton.Height - m_graphics.MeasureString(CounterBValue, m_labelFont).ToSize().Height) / 2);
 							m_graphics.DrawString(ff, m_medFont, m_brushFore, Const.CounterBButton.Left+(Const.CounterBButton.Width/2-((int)(m_graphics.MeasureString(ff, m_medFont)).Width/2)),Const.CounterBButton.Top-((int)(m_graphics.MeasureString(ff, m_medFont)).Height-1));
 
 							string CounterCValue=m_CounterC.ToString();
 							m_graphics.DrawImage(m_RectButton[1],Const.CounterCButton,0,0,Const.CounterCButton.Width,Const.CounterCButton.Height,GraphicsUnit.Pixel,m_RedBmpAttributes);
 							m_graphics.DrawImage(m_Icons[1],new Rectangle(Const.CounterCButton.X+5,Const.CounterCButton.Y+2,20,20),0,0,m_Icons[1].Width,m_Icons[1].Height, GraphicsUnit.Pixel,m_BmpAttributes);
-							m_graphics.DrawString(CounterCValue, m_labelFont, m_brushFore, Const.CounterCButton.Right-((int)(m_graphics.MeasureString(CounterCValue, m_labelFont).ToSize().Width/2)+13),Const.CounterCButton.Top + (Const.CounterCButton.Height - (int)m_graphics.MeasureString(CounterCValue, m_labelFont).ToSize().Height) / 2);
+							m_graphics.DrawString(CounterCValue, m_labelFont, m_brushFore, Const.CounterCButton.Right-((m_graphics.MeasureString(CounterCValue, m_labelFont).ToSize().Width/2)+13),Const.CounterCButton.Top + (Const.CounterCButton.Height - m_graphics.MeasureString(CounterCValue, m_labelFont).ToSize().Height) / 2);
 							m_graphics.DrawString(gg, m_medFont, m_brushFore, Const.CounterCButton.Left+(Const.CounterCButton.Width/2-((int)(m_graphics.MeasureString(gg, m_medFont)).Width/2)),Const.CounterCButton.Top-((int)(m_graphics.MeasureString(gg, m_medFont)).Height-1));
 						
 							string CounterDValue=m_CounterD.ToString();
 							m_graphics.DrawImage(m_RectButton[1],Const.CounterDButton,0,0,Const.CounterDButton.Width,Const.CounterDButton.Height,GraphicsUnit.Pixel,m_RedBmpAttributes);
 							m_graphics.DrawImage(m_Icons[3],new Rectangle(Const.CounterDButton.X+5,Const.CounterDButton.Y+2,20,20),0,0,m_Icons[3].Width,m_Icons[3].Height, GraphicsUnit.Pixel,m_BmpAttributes);
-							m_graphics.DrawString(CounterDValue, m_labelFont, m_brushFore, Const.CounterDButton.Right-((int)(m_graphics.MeasureString(CounterDValue, m_labelFont).ToSize().Width/2)+13),Const.CounterDButton.Top + (Const.CounterDButton.Height - (int)m_graphics.MeasureString(CounterDValue, m_labelFont).ToSize().Height) / 2);
+							m_graphics.DrawString(CounterDValue, m_labelFont, m_brushFore, Const.CounterDButton.Right-((m_graphics.MeasureString(CounterDValue, m_labelFont).ToSize().Width/2)+13),Const.CounterDButton.Top + (Const.CounterDButton.Height - m_graphics.MeasureString(CounterDValue, m_labelFont).ToSize().Height) / 2);
 							m_graphics.DrawString(h, m_medFont, m_brushFore, Const.CounterDButton.Left+(Const.CounterDButton.Width/2-((int)(m_graphics.MeasureString(h, m_medFont)).Width/2)),Const.CounterDButton.Top-((int)(m_graphics.MeasureString(h, m_medFont)).Height-1));
 						
 						break;
@@ -174,30 +174,30 @@ namespace ObtaNex
 							string BodyValue=Global.Counters.weight.ToString();
 							Rectangle RecBody=new Rectangle(Const.WeightBox.Left,Const.WeightBox.Top,Const.WeightBox.Width,Const.WeightBox.Height);
 							m_graphics.FillRectangle(new SolidBrush(Color.PowderBlue),RecBody);
-							int TitreSizeBody=(int)m_graphics.MeasureString(Const.lblWeight, m_medFont).ToSize().Width;
-							m_graphics.DrawString(Const.lblWeight, m_medFont, new SolidBrush (Const.BorderColor), Const.WeightBox.X+(Const.WeightBox.Width/2-TitreSizeBody/2), Const.WeightBox.Y-11);
-							m_graphics.DrawString(BodyValue, m_labelFont, new SolidBrush (Const.BorderColor), Const.WeightBox.X+(Const.WeightBox.Width/2-((int)m_graphics.MeasureString(BodyValue, m_labelFont).ToSize().Width/2)) , Const.WeightBox.Y+(Const.WeightBox.Height/2-((int)m_graphics.MeasureString(BodyValue, m_labelFont).ToSize().Height/2)));
+							int TitleWidth=m_graphics.MeasureString(Const.lblWeight, m_medFont).ToSize().Width;
+							m_graphics.DrawString(Const.lblWeight, m_medFont, new SolidBrush (Const.BorderColor), Const.WeightBox.X+(Const.WeightBox.Width/2-TitleWidth/2), Const.WeightBox.Y-11);
+							m_graphics.DrawString(BodyValue, m_labelFont, new SolidBrush (Const.BorderColor), Const.WeightBox.X+(Const.WeightBox.Width/2-(m_graphics.MeasureString(BodyValue, m_labelFont).ToSize().Width/2)) , Const.WeightBox.Y+(Const.WeightBox.Height/2-(m_graphics.MeasureString(BodyValue, m_labelFont).ToSize().Height/2)));
 
 							BodyValue=Global.Counters.HeartRate.ToString();
 							RecBody=new Rectangle(Const.HeartRateBox.Left,Const.HeartRateBox.Top,Const.HeartRateBox.Width,Const.HeartRateBox.Height);
 							m_graphics.FillRectangle(new SolidBrush(Color.PowderBlue),RecBody);
-							TitreSizeBody=(int)m_graphics.MeasureString(Const.lblHeartRate, m_medFont).ToSize().Width;
-							m_graphics.DrawString(Const.lblHeartRate, m_medFont, new SolidBrush (Const.BorderColor), Const.HeartRateBox.X+(Const.HeartRateBox.Width/2-TitreSizeBody/2), Const.HeartRateBox.Y-11);
-							m_graphics.DrawString(BodyValue, m_labelFont, new SolidBrush (Const.BorderColor), Const.HeartRateBox.X+(Const.HeartRateBox.Width/2-((int)m_graphics.MeasureString(BodyValue, m_labelFont).ToSize().Width/2)) , Const.HeartRateBox.Y+(Const.HeartRateBox.Height/2-((int)m_graphics.MeasureString(BodyValue, m_labelFont).ToSize().Height/2)));
+							TitleWidth=m_graphics.MeasureString(Const.lblHeartRate, m_medFont).ToSize().Width;
+							m_graphics.DrawString(Const.lblHeartRate, m_medFont, new SolidBrush (Const.BorderColor), Const.HeartRateBox.X+(Const.HeartRateBox.Width/2-TitleWidth/2), Const.HeartRateBox.Y-11);
+							m_graphics.DrawString(BodyValue, m_labelFont, new SolidBrush (Const.BorderColor), Const.HeartRateBox.X+(Const.HeartRateBox.Width/2-(m_graphics.MeasureString(BodyValue, m_labelFont).ToSize().Width/2)) , Const.HeartRateBox.Y+(Const.HeartRateBox.Height/2-(m_graphics.MeasureString(BodyValue, m_labelFont).ToSize().Height/2)));
 							
 							BodyValue=Global.Counters.Sleep.ToString();
 							RecBody=new Rectangle(Const.SleepBox.Left,Const.SleepBox.Top,Const.SleepBox.Width,Const.SleepBox.Height);
 							m_graphics.FillRectangle(new SolidBrush(Color.PowderBlue),RecBody);
-							TitreSizeBody=(int)m_graphics.MeasureString(Const.lblSleep, m_medFont).ToSize().Width;
-							m_graphics.DrawString(Const.lblSleep, m_medFont, new SolidBrush (Const.BorderColor), Const.SleepBox.X+(Const.SleepBox.Width/2-TitreSizeBody/2), Const.SleepBox.Y-11);
-							m_graphics.DrawString(BodyValue, m_labelFont, new SolidBrush (Const.BorderColor), Const.SleepBox.X+(Const.SleepBox.Width/2-((int)m_graphics.MeasureString(BodyValue, m_labelFont).ToSize().Width/2)) , Const.SleepBox.Y+(Const.SleepBox.Height/2-((int)m_graphics.MeasureString(BodyValue, m_labelFont).ToSize().Height/2)));
+							TitleWidth=m_graphics.MeasureString(Const.lblSleep, m_medFont).ToSize().Width;
+							m_graphics.DrawString(Const.lblSleep, m_medFont, new SolidBrush (Const.BorderColor), Const.SleepBox.X+(Const.SleepBox.Width/2-TitleWidth/2), Const.SleepBox.Y-11);
+							m_graphics.DrawString(BodyValue, m_labelFont, new SolidBrush (Const.BorderColor), Const.SleepBox.X+(Const.SleepBox.Width/2-(m_graphics.MeasureString(BodyValue, m_labelFont).ToSize().Width/2)) , Const.SleepBox.Y+(Const.SleepBox.Height/2-(m_graphics.MeasureString(BodyValue, m_labelFont).ToSize().Height/2)));
 							
 							BodyValue=Global.Counters.BFat.ToString();
 							RecBody=new Rectangle(Const.BFBox.Left,Const.BFBox.Top,Const.BFBox.Width,Const.BFBox.Height);
 							m_graphics.FillRectangle(new SolidBrush(Color.PowderBlue),RecBody);
-							TitreSizeBody=(int)m_graphics.MeasureString(Const.lblBF, m_medFont).ToSize().Width;
-							m_graphics.DrawString(Const.lblBF, m_medFont, new SolidBrush (Const.BorderColor), Const.BFBox.X+(Const.BFBox.Width/2-TitreSizeBody/2), Const.BFBox.Y-11);
-							m_graphics.DrawString(BodyValue, m_labelFont, new SolidBrush (Const.BorderColor), Const.BFBox.X+(Const.BFBox.Width/2-((int)m_graphics.MeasureString(BodyValue, m_labelFont).ToSize().Width/2)) , Const.BFBox.Y+(Const.BFBox.Height/2-((int)m_graphics.MeasureString(BodyValue, m_labelFont).ToSize().Height/2)));
+							TitleWidth=m_graphics.MeasureString(Const.lblBF, m_medFont).ToSize().Width;
+							m_graphics.DrawString(Const.lblBF, m_medFont, new SolidBrush (Const.BorderColor), Const.BFBox.X+(Const.BFBox.Width/2-TitleWidth/2), Const.BFBox.Y-11);
+							m_graphics.DrawString(BodyValue, m_labelFont, new SolidBrush (Const.BorderColor), Const.BFBox.X+(Const.BFBox.Width/2-(m_graphics.MeasureString(BodyValue, m_labelFont).ToSize().Width/2)) , Const.BFBox.Y+(Const.BFBox.Height/2-(m_graphics.MeasureString(BodyValue, m_labelFont).ToSize().Height/2)));
 						break;
 					}
 					// Here are the buttons

@@ -436,10 +436,10 @@ namespace ObtaNex
             if (m_brushDisabled == null)
                 m_brushDisabled = new SolidBrush(SystemColors.GrayText);
 
-            m_labelFont = new Font("Arial", 8, FontStyle.Bold);
-            m_smallLabelFont = new Font("Arial", 8, FontStyle.Regular);
-            m_smallFont = new Font("Arial", 6, FontStyle.Regular);
-            m_medFont = new Font("Arial", 7, FontStyle.Regular);
+            m_labelFont = new Font(Const.FontName, Const.FontSize, FontStyle.Bold);
+            m_smallLabelFont = new Font(Const.FontName, Const.FontSize, FontStyle.Regular);
+            m_smallFont = new Font(Const.FontName, Const.SmallFontSize, FontStyle.Regular);
+            m_medFont = new Font(Const.FontName, Const.MediumFontSize, FontStyle.Regular);
 
             m_Icons[2] = Global.LoadImage(Global.ActiveUser.CounterAIcon + ".gif");
             m_Icons[0] = Global.LoadImage(Global.ActiveUser.CounterBIcon + ".gif");
@@ -456,9 +456,9 @@ namespace ObtaNex
 
                 Font titleFont;
                 if (f < 1)
-                    titleFont = new Font("Arial", 7, FontStyle.Regular);
+                    titleFont = new Font(Const.FontName, Const.MediumFontSize, FontStyle.Regular);
                 else
-                    titleFont = new Font("Arial", 8, FontStyle.Bold);
+                    titleFont = new Font(Const.FontName, Const.FontSize, FontStyle.Bold);
 
                 int valueHeight = (int)((barheight * ((val - min) / (max - min + (0.2)))));
                 if (valueHeight > barheight) valueHeight = barheight;
