@@ -209,17 +209,17 @@ namespace ObtaNex {
           }
 
           string userId = ("" + Global.ActiveUser.ID).Replace("'", "''");
-          string s = "SELECT FoodLog.FLogID, FoodLog.Qty, FoodLog.Logdate, FoodDefs.Cal, FoodDefs.Fat, FoodDefs.Fib,"
+          string foodSQL = "SELECT FoodLog.FLogID, FoodLog.Qty, FoodLog.Logdate, FoodDefs.Cal, FoodDefs.Fat, FoodDefs.Fib,"
             + "FoodDefs.Protein, FoodDefs.GmWt, FoodDefs.GmWtDesc, FoodDefs.FdUnits, FoodDefs.Carb "
             + "FROM FoodLog INNER JOIN FoodDefs ON FoodLog.FoodID = FoodDefs.FoodID "
             + "WHERE (((FoodDefs.IsDeleted)=0) AND ((FoodDefs.SyncFlag)=0) AND ((FoodLog.IsDeleted)=0) AND "
             + "((FoodLog.UserID)='" + userId + "') AND (FoodLog.LogDate between '" + this.Value.AddDays(-1).ToShortDateString() + "' and '" + this.Value.ToShortDateString() + "')) ";
-          string o = "SELECT FoodLog.FLogID, FoodLog.Qty, FoodLog.Logdate, FoodDefsUpdate.Cal, FoodDefsUpdate.Fat, FoodDefsUpdate.Fib,"
+          string foodUpdateSQL = "SELECT FoodLog.FLogID, FoodLog.Qty, FoodLog.Logdate, FoodDefsUpdate.Cal, FoodDefsUpdate.Fat, FoodDefsUpdate.Fib,"
           + "FoodDefsUpdate.Protein, FoodDefsUpdate.GmWt, FoodDefsUpdate.GmWtDesc, FoodDefsUpdate.FdUnits, FoodDefsUpdate.Carb "
           + "FROM FoodLog INNER JOIN FoodDefsUpdate ON FoodLog.FoodID = FoodDefsUpdate.FoodID "
           + "WHERE (((FoodDefsUpdate.IsDeleted)=0) AND ((FoodLog.IsDeleted)=0) AND "
           + "((FoodLog.UserID)='" + userId + "') AND (FoodLog.LogDate between '" + this.Value.AddDays(-1).ToShortDateString() + "' and '" + this.Value.ToShortDateString() + "')) ";
-          DataSet dsFoodDefs = Global.Data.Local.Execute("FoodLogData", s + " union " +o);
+          DataSet dsFoodDefs = Global.Data.Local.Execute("FoodLogData", foodSQL + " union " + foodUpdateSQL);
           dsFoodDefs.Tables["FoodLogData"].Columns.Add("FatTotal", System.Type.GetType("System.Decimal"), "Fat * Qty");
           dsFoodDefs.Tables["FoodLogData"].Columns.Add("CarbTotal", System.Type.GetType("System.Decimal"), "Carb * Qty");
           dsFoodDefs.Tables["FoodLogData"].Columns.Add("ProteinTotal", System.Type.GetType("System.Decimal"), "Protein * Qty");

@@ -34,10 +34,10 @@ namespace ObtaNex
 			System.Collections.Hashtable MealData;
 			string TempDay="";
 
-			string a = Global.ActiveUser.CounterAName;
-			string ff = Global.ActiveUser.CounterBName;
-			string gg = Global.ActiveUser.CounterCName;
-			string h = Global.ActiveUser.CounterDName;
+			string CounterAName = Global.ActiveUser.CounterAName;
+			string CounterBName = Global.ActiveUser.CounterBName;
+			string CounterCName = Global.ActiveUser.CounterCName;
+			string CounterDName = Global.ActiveUser.CounterDName;
 
 			m_graphics.Clear(this.Parent.BackColor);
 
@@ -142,25 +142,25 @@ namespace ObtaNex
 							m_graphics.DrawImage(m_RectButton[1],Const.CounterAButton,0,0,Const.CounterAButton.Width,Const.CounterAButton.Height,GraphicsUnit.Pixel,m_RedBmpAttributes);
 							m_graphics.DrawImage(m_Icons[2],new Rectangle(Const.CounterAButton.X+5,Const.CounterAButton.Y+2,20,20),0,0,m_Icons[2].Width,m_Icons[2].Height, GraphicsUnit.Pixel,m_BmpAttributes);
 							m_graphics.DrawString(CounterAValue, m_labelFont, m_brushFore, Const.CounterAButton.Right-((m_graphics.MeasureString(CounterAValue, m_labelFont).ToSize().Width/2)+13),Const.CounterAButton.Top + (Const.CounterAButton.Height - m_graphics.MeasureString(CounterAValue, m_labelFont).ToSize().Height) / 2);
-							m_graphics.DrawString(a, m_medFont, m_brushFore, Const.CounterAButton.Left+(Const.CounterAButton.Width/2-((int)(m_graphics.MeasureString(a, m_medFont)).Width/2)),Const.CounterAButton.Top-((int)(m_graphics.MeasureString(a, m_medFont)).Height-1));
+							m_graphics.DrawString(CounterAName, m_medFont, m_brushFore, Const.CounterAButton.Left+(Const.CounterAButton.Width/2-((int)(m_graphics.MeasureString(CounterAName, m_medFont)).Width/2)),Const.CounterAButton.Top-((int)(m_graphics.MeasureString(CounterAName, m_medFont)).Height-1));
 						
 							string CounterBValue=m_CounterB.ToString();
 							m_graphics.DrawImage(m_RectButton[1],Const.CounterBButton,0,0,Const.CounterBButton.Width,Const.CounterBButton.Height,GraphicsUnit.Pixel,m_RedBmpAttributes);
 							m_graphics.DrawImage(m_Icons[0],new Rectangle(Const.CounterBButton.X+5,Const.CounterBButton.Y+2,20,20),0,0,m_Icons[0].Width,m_Icons[0].Height, GraphicsUnit.Pixel,m_BmpAttributes);
 							m_graphics.DrawString(CounterBValue, m_labelFont, m_brushFore, Const.CounterBButton.Right-((m_graphics.MeasureString(CounterBValue, m_labelFont).ToSize().Width/2)+13),Const.CounterBButton.Top + (Const.CounterBButton.Height - m_graphics.MeasureString(CounterBValue, m_labelFont).ToSize().Height) / 2);
-							m_graphics.DrawString(ff, m_medFont, m_brushFore, Const.CounterBButton.Left+(Const.CounterBButton.Width/2-((int)(m_graphics.MeasureString(ff, m_medFont)).Width/2)),Const.CounterBButton.Top-((int)(m_graphics.MeasureString(ff, m_medFont)).Height-1));
+							m_graphics.DrawString(CounterBName, m_medFont, m_brushFore, Const.CounterBButton.Left+(Const.CounterBButton.Width/2-((int)(m_graphics.MeasureString(CounterBName, m_medFont)).Width/2)),Const.CounterBButton.Top-((int)(m_graphics.MeasureString(CounterBName, m_medFont)).Height-1));
 
 							string CounterCValue=m_CounterC.ToString();
 							m_graphics.DrawImage(m_RectButton[1],Const.CounterCButton,0,0,Const.CounterCButton.Width,Const.CounterCButton.Height,GraphicsUnit.Pixel,m_RedBmpAttributes);
 							m_graphics.DrawImage(m_Icons[1],new Rectangle(Const.CounterCButton.X+5,Const.CounterCButton.Y+2,20,20),0,0,m_Icons[1].Width,m_Icons[1].Height, GraphicsUnit.Pixel,m_BmpAttributes);
 							m_graphics.DrawString(CounterCValue, m_labelFont, m_brushFore, Const.CounterCButton.Right-((m_graphics.MeasureString(CounterCValue, m_labelFont).ToSize().Width/2)+13),Const.CounterCButton.Top + (Const.CounterCButton.Height - m_graphics.MeasureString(CounterCValue, m_labelFont).ToSize().Height) / 2);
-							m_graphics.DrawString(gg, m_medFont, m_brushFore, Const.CounterCButton.Left+(Const.CounterCButton.Width/2-((int)(m_graphics.MeasureString(gg, m_medFont)).Width/2)),Const.CounterCButton.Top-((int)(m_graphics.MeasureString(gg, m_medFont)).Height-1));
+							m_graphics.DrawString(CounterCName, m_medFont, m_brushFore, Const.CounterCButton.Left+(Const.CounterCButton.Width/2-((int)(m_graphics.MeasureString(CounterCName, m_medFont)).Width/2)),Const.CounterCButton.Top-((int)(m_graphics.MeasureString(CounterCName, m_medFont)).Height-1));
 						
 							string CounterDValue=m_CounterD.ToString();
 							m_graphics.DrawImage(m_RectButton[1],Const.CounterDButton,0,0,Const.CounterDButton.Width,Const.CounterDButton.Height,GraphicsUnit.Pixel,m_RedBmpAttributes);
 							m_graphics.DrawImage(m_Icons[3],new Rectangle(Const.CounterDButton.X+5,Const.CounterDButton.Y+2,20,20),0,0,m_Icons[3].Width,m_Icons[3].Height, GraphicsUnit.Pixel,m_BmpAttributes);
 							m_graphics.DrawString(CounterDValue, m_labelFont, m_brushFore, Const.CounterDButton.Right-((m_graphics.MeasureString(CounterDValue, m_labelFont).ToSize().Width/2)+13),Const.CounterDButton.Top + (Const.CounterDButton.Height - m_graphics.MeasureString(CounterDValue, m_labelFont).ToSize().Height) / 2);
-							m_graphics.DrawString(h, m_medFont, m_brushFore, Const.CounterDButton.Left+(Const.CounterDButton.Width/2-((int)(m_graphics.MeasureString(h, m_medFont)).Width/2)),Const.CounterDButton.Top-((int)(m_graphics.MeasureString(h, m_medFont)).Height-1));
+							m_graphics.DrawString(CounterDName, m_medFont, m_brushFore, Const.CounterDButton.Left+(Const.CounterDButton.Width/2-((int)(m_graphics.MeasureString(CounterDName, m_medFont)).Width/2)),Const.CounterDButton.Top-((int)(m_graphics.MeasureString(CounterDName, m_medFont)).Height-1));
 						
 						break;
 						case Const.ModeState.BIOMETRIC:
