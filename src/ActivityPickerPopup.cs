@@ -338,12 +338,12 @@ namespace ObtaNex
 
 					int descTop = yOffset + 12;
 					 //The PPC screen wont show the whole string. It will mask part of it (300+ pixels from edge) so truncate string
-					string biger_desc = item.Description;
-					if( biger_desc.Length > Const.BigDescriptionTextLimit)
+					string bigger_desc = item.Description;
+					if( bigger_desc.Length > Const.BigDescriptionTextLimit)
 					{
-						biger_desc = biger_desc.Substring(0, Const.BigDescriptionTextLimit) + "...";
+						bigger_desc = bigger_desc.Substring(0, Const.BigDescriptionTextLimit) + "...";
 					}
-					g.DrawString(biger_desc, m_fontDetails, selItem ? m_brushSelText : curBrush, 33, descTop);
+					g.DrawString(bigger_desc, m_fontDetails, selItem ? m_brushSelText : curBrush, 33, descTop);
                     
                     
                     //Metabolic Word

@@ -477,10 +477,10 @@ namespace ObtaNex
 					int LeftSideLength = (int)(g.MeasureString(LeftSide,m_fontTunits).Width);
 					int RightSideLength = (int)g.MeasureString(RightSide,m_fontDescription).Width;
 
-					int TotalLenth = LeftSideLength + RightSideLength; 
+					int TotalLength = LeftSideLength + RightSideLength; 
 
-					g.DrawString(LeftSide, m_fontTunits, textBrush, this.Width - (Const.ScrollBarWidth + (int)((Const.PointBoxWidth/2) + TotalLenth/2)),y-1);
-					g.DrawString(RightSide, m_fontDescription, textBrush, this.Width - (Const.ScrollBarWidth + (int)((Const.PointBoxWidth/2) + TotalLenth/2 - LeftSideLength)),y+1);
+					g.DrawString(LeftSide, m_fontTunits, textBrush, this.Width - (Const.ScrollBarWidth + (int)((Const.PointBoxWidth/2) + TotalLength/2)),y-1);
+					g.DrawString(RightSide, m_fontDescription, textBrush, this.Width - (Const.ScrollBarWidth + (int)((Const.PointBoxWidth/2) + TotalLength/2 - LeftSideLength)),y+1);
 					#endregion
 
 					g.DrawString(m_unitAbrev, m_fontDetails, textBrush, this.Width - (Const.ScrollBarWidth + Const.PointBoxWidth/2 + (g.MeasureString(m_unitAbrev, m_fontDetails).Width/2)), y + 17);

@@ -359,32 +359,32 @@ namespace ObtaNex
 						this.Width - 40, YItem + 15);
 
 
-                    double tns = 0;
+                    double unitValue = 0;
                     switch (unitType)
                     {
                         case "unit" :
                         {
-                            tns = item.Units;
+                            unitValue = item.Units;
                             break;
                         }
                         case "calorie" :
                         {
-                            tns = item.Cals;
+                            unitValue = item.Cals;
                             break;
                         }
                         case "carb":
                         {
-                            tns = item.Carb;
+                            unitValue = item.Carb;
                             break;
                         }
                         case "fat":
                         {
-                            tns = item.Fat;
+                            unitValue = item.Fat;
                             break;
                         }
                         case "fiber":
                         {
-                            tns = item.Fiber;
+                            unitValue = item.Fiber;
                             break;
                         }
                         default:
@@ -394,9 +394,9 @@ namespace ObtaNex
 
                     }
                     
-                    g.DrawString(tns.ToString(), m_fontUnit,
+                    g.DrawString(unitValue.ToString(), m_fontUnit,
                         (selected) ? new System.Drawing.SolidBrush(Const.PointBoxColor) : new System.Drawing.SolidBrush(Const.SelPointBoxColor),
-						this.Width - (31 + (tns.ToString().Replace(".", "").Length*4)), YItem);
+						this.Width - (31 + (unitValue.ToString().Replace(".", "").Length*4)), YItem);
 					
 					if (selected)
 					{

@@ -173,13 +173,13 @@ namespace ObtaNex {
 							{
 								if (loop < days + 1)
 								{
-									double DPFateVal = Math.Round(double.Parse("0" + m_chartDataDS.Tables["FoodLogData"].Compute("sum(FatTotal)","LogDate='" + DateTime.Today.AddDays(-loop).ToShortDateString() + "'").ToString()),0);
+									double DPFatVal = Math.Round(double.Parse("0" + m_chartDataDS.Tables["FoodLogData"].Compute("sum(FatTotal)","LogDate='" + DateTime.Today.AddDays(-loop).ToShortDateString() + "'").ToString()),0);
 									double DPFibVal = Math.Round(double.Parse("0" + m_chartDataDS.Tables["FoodLogData"].Compute("sum(FibTotal)","LogDate='" + DateTime.Today.AddDays(-loop).ToShortDateString() + "'").ToString()),0);
 									double DPCarbVal = Math.Round(double.Parse("0" + m_chartDataDS.Tables["FoodLogData"].Compute("sum(CarbTotal)","LogDate='" + DateTime.Today.AddDays(-loop).ToShortDateString() + "'").ToString()),0);
 									double DPProteinVal = Math.Round(double.Parse("0" + m_chartDataDS.Tables["FoodLogData"].Compute("sum(ProteinTotal)","LogDate='" + DateTime.Today.AddDays(-loop).ToShortDateString() + "'").ToString()),0);
-									if (DPFateVal > 0)
+									if (DPFatVal > 0)
 									{
-										m_chartData[9, days-loop] = DPFateVal;
+										m_chartData[9, days-loop] = DPFatVal;
 										m_chartLabels[9, days-loop] = DateTime.Today.AddDays(-loop).ToString("MM/dd");
 									}
 									else

@@ -377,15 +377,15 @@ namespace ObtaNex
         {
             try
             {
-                int NumOfSprite = values.Length;
-                double[] tempArray = new double[NumOfSprite];
+                int NumOfSlices = values.Length;
+                double[] tempArray = new double[NumOfSlices];
 
                 int pHeart_x = ChartRect.X + ChartRect.Width / 2;
                 int pHeart_y = ChartRect.Y + ChartRect.Height / 2;
                 int r_temp = ChartRect.Width / 2;
 
                 double complete_ang = 360.0;
-                double[,] pozy = new double[NumOfSprite + 1, 3];
+                double[,] pozy = new double[NumOfSlices + 1, 3];
 
                 Font font = new Font(Const.FontName, Const.FontSize, FontStyle.Regular);
                 SolidBrush content = new SolidBrush(Color.Black);

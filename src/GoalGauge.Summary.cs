@@ -131,23 +131,23 @@ namespace ObtaNex
                     BMI = Health.calcBMI();
 
                     summary[2] = "Your BMI is now " + BMI.ToString();
-                    string situat = "";
+                    string situation = "";
 
                     if (BMI < 19)
-                        situat = "UnderWeight";
+                        situation = "UnderWeight";
                     else if (BMI >= 19 && BMI <= 25)
                     {
-                        situat = "Normal Weight";
+                        situation = "Normal Weight";
                         goodpoints++;
                     }
                     else if (BMI >= 24.99 && BMI <= 30)
-                        situat = "Overweight";
+                        situation = "Overweight";
                     else if (BMI >= 30 && BMI <= 39.99)
-                        situat = "Obese";
+                        situation = "Obese";
                     else if (BMI >= 40)
-                        situat = "Seriously Obese";
+                        situation = "Seriously Obese";
 
-                    summary[2] = summary[2] + " (" + situat + ")";
+                    summary[2] = summary[2] + " (" + situation + ")";
 
                     string strSQL;
                     string sqlrawdat;
