@@ -16,22 +16,22 @@ namespace ObtaNex {
 					int days;
 					switch (cboDateRange.SelectedIndex)
 					{
-						case 0:
+						case (int)Const.DateType.WEEK:
 							days = 6;
 							break;
-						case 1:
+						case (int)Const.DateType.BIWEEK:
 							days = 14;
 							break;
-						case 2:
+						case (int)Const.DateType.MONTH:
 							days = 30;
 							break;
-						case 3:
+						case (int)Const.DateType.QUARTER:
 							days = 90;
 							break;
-						case 4:
+						case (int)Const.DateType.QUAR_HALF:
 							days = 180;
 							break;
-						case 5:
+						case (int)Const.DateType.YEAR:
 							days = 365;
 							break;
 						default:

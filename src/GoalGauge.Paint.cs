@@ -231,12 +231,12 @@ namespace ObtaNex
 						days=0;
 						switch (cboDateRange.SelectedIndex)
 						{
-							case 0: days=6; break;
-							case 1: days=14; break;
-							case 2: days=30; break;
-							case 3: days=90; break;
-							case 4: days=180; break;
-							case 5: days=365; break;
+							case (int)Const.DateType.WEEK: days=6; break;
+							case (int)Const.DateType.BIWEEK: days=14; break;
+							case (int)Const.DateType.MONTH: days=30; break;
+							case (int)Const.DateType.QUARTER: days=90; break;
+							case (int)Const.DateType.QUAR_HALF: days=180; break;
+							case (int)Const.DateType.YEAR: days=365; break;
 						}
 
 						switch (cboChartType.SelectedIndex)
