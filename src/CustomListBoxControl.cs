@@ -106,7 +106,7 @@ namespace ObtaNex
 		SolidBrush m_brushProgress;
 		SolidBrush m_brushProgressComplete;
 		SolidBrush m_brushCalsBox;
-		SolidBrush m_brushSeCalsBox;
+		SolidBrush m_brushSelCalsBox;
 		SolidBrush m_brushEvenBack;
 		SolidBrush m_brushOddBack;
 		SolidBrush m_brushWhiteText;
@@ -440,7 +440,7 @@ namespace ObtaNex
 				{
 					g.FillRectangle(m_brushSelBack, 0, maxY, rc.Width, m_itemHeight);
 					if (m_displayData)
-						g.FillRectangle(m_brushSeCalsBox, rc.Width-49, maxY+1, Const.PointBoxWidth, m_itemHeight-1);
+						g.FillRectangle(m_brushSelCalsBox, rc.Width-49, maxY+1, Const.PointBoxWidth, m_itemHeight-1);
 				}
 				else
 				{
@@ -555,7 +555,7 @@ namespace ObtaNex
 			m_brushEvenBack = new SolidBrush(Const.EvenBackColor);
 			m_brushOddBack = new SolidBrush(Const.OddBackColor);
 			m_brushCalsBox = new SolidBrush(Const.PointBoxColor);
-			m_brushSeCalsBox = new SolidBrush(Const.SelPointBoxColor);
+			m_brushSelCalsBox = new SolidBrush(Const.SelPointBoxColor);
 			m_penSep = new Pen(Const.SepLine);
 			m_brushProgress = new SolidBrush(Const.ProgressColor);
 			m_brushProgressComplete = new SolidBrush(Const.ProgressCompleteColor);

@@ -411,7 +411,7 @@ namespace ObtaNex
 			}
 			#endregion
 
-			Rectangle m_rcHeaderRss = new Rectangle( 0, 0, this.Width, this.Height - Const.FooterHeight -1);
+			Rectangle rcItems = new Rectangle( 0, 0, this.Width, this.Height - Const.FooterHeight -1);
 			
 			// Y pos of first item
 			int y = Const.HeaderHeight;
@@ -430,13 +430,13 @@ namespace ObtaNex
 
 					if(sel)
 					{
-                        g.FillRectangle(m_brushSelBack, 0, y, m_rcHeaderRss.Width, m_itemHeight);
-						g.FillRectangle(m_brushSelPointBox, m_rcHeaderRss.Width - (Const.PointBoxWidth + Const.ScrollBarWidth), y + 1, Const.PointBoxWidth , m_itemHeight - 1);
+                        g.FillRectangle(m_brushSelBack, 0, y, rcItems.Width, m_itemHeight);
+						g.FillRectangle(m_brushSelPointBox, rcItems.Width - (Const.PointBoxWidth + Const.ScrollBarWidth), y + 1, Const.PointBoxWidth , m_itemHeight - 1);
 					}
 					else
 					{
-                        g.FillRectangle((itemNum % 2 > 0 ? m_brushEvenBack : m_brushOddBack)  , 0, y + 1, m_rcHeaderRss.Width, m_itemHeight - 1);
-						g.FillRectangle(m_brushPointBox, m_rcHeaderRss.Width - (Const.PointBoxWidth + Const.ScrollBarWidth), y + 1, Const.PointBoxWidth , m_itemHeight - 1);
+                        g.FillRectangle((itemNum % 2 > 0 ? m_brushEvenBack : m_brushOddBack)  , 0, y + 1, rcItems.Width, m_itemHeight - 1);
+						g.FillRectangle(m_brushPointBox, rcItems.Width - (Const.PointBoxWidth + Const.ScrollBarWidth), y + 1, Const.PointBoxWidth , m_itemHeight - 1);
 					}
 					// draw text
 					FoodLogItem info = (FoodLogItem)m_list[itemNum];
@@ -492,7 +492,7 @@ namespace ObtaNex
 					if( y < this.Height - Const.FooterHeight )
 					{
 						// draw separator line
-						g.DrawLine( m_penSep, 0, y, m_rcHeaderRss.Width, y );
+						g.DrawLine( m_penSep, 0, y, rcItems.Width, y );
 					}
 				}
 				else
@@ -513,9 +513,9 @@ namespace ObtaNex
 			#endregion
 
 			// draw a frame around the list area
-			m_rcHeaderRss.Height = this.Height - (Const.FooterHeight + Const.HeaderHeight);
-			m_rcHeaderRss.Offset( 0, Const.HeaderHeight );
-			using (Pen framePen = new Pen( Color.Black )) g.DrawRectangle( framePen, m_rcHeaderRss );
+			rcItems.Height = this.Height - (Const.FooterHeight + Const.HeaderHeight);
+			rcItems.Offset( 0, Const.HeaderHeight );
+			using (Pen framePen = new Pen( Color.Black )) g.DrawRectangle( framePen, rcItems );
 		}
 
 		#endregion
