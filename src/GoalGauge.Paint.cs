@@ -100,8 +100,8 @@ namespace ObtaNex
 						{
 							labelBrush=m_brushGraphRed;
 						}
-						m_graphics.DrawString(actMsg, m_labelFont, m_brushFore, (float)(135-((int)(m_graphics.MeasureString(actMsg, m_labelFont)).Width/2)), 37);
-						m_graphics.DrawString(labelMsg, m_labelFont, (Brush)labelBrush, (float)(133-((int)(m_graphics.MeasureString(labelMsg, m_labelFont)).Width/2)), 50);
+						m_graphics.DrawString(actMsg, m_labelFont, m_brushFore, 135-((int)(m_graphics.MeasureString(actMsg, m_labelFont)).Width/2), 37);
+						m_graphics.DrawString(labelMsg, m_labelFont, labelBrush, 133-((int)(m_graphics.MeasureString(labelMsg, m_labelFont)).Width/2), 50);
 						if(diff>GoalMax/5){hasNeg=1;}else{hasNeg=0;}
 
 						DrawBar("","",m_graphics,118,153,70,Graphheight,Graphheight+1,0,1,0,ref m_colorBars2, hasNeg, 1);

@@ -520,17 +520,17 @@ namespace ObtaNex
                 }
 
                 if (f > .3)
-                    gx.DrawString(str, titleFont, textcolor, (float)(basex + (int)(17 * f) - gx.MeasureString(str, titleFont).ToSize().Width / 2), ynum);
+                    gx.DrawString(str, titleFont, textcolor, basex + (int)(17 * f) - gx.MeasureString(str, titleFont).ToSize().Width / 2, ynum);
 
                 if (title != "")
                 {
                     if (f > .3)
-                        gx.DrawString(title, titleFont, textcolor, (float)(basex + (int)(17 * f) - gx.MeasureString(title, titleFont).ToSize().Width / 2), (float)(basey - (barheight + (int)(35 * f))));
+                        gx.DrawString(title, titleFont, textcolor, basex + (int)(17 * f) - gx.MeasureString(title, titleFont).ToSize().Width / 2, basey - (barheight + (int)(35 * f)));
                     else
-                        gx.DrawString(title, titleFont, textcolor, (float)(basex + 5 - gx.MeasureString(title, titleFont).ToSize().Width / 2), (float)(basey - (barheight + 10)));
+                        gx.DrawString(title, titleFont, textcolor, basex + 5 - gx.MeasureString(title, titleFont).ToSize().Width / 2, basey - (barheight + 10));
                 }
                 if (units != "")
-                    gx.DrawString(units, m_medFont, textcolor, (float)(basex + (int)(17 * f) - gx.MeasureString(units, m_medFont).ToSize().Width / 2), (float)(basey + (int)(15 * f)));
+                    gx.DrawString(units, m_medFont, textcolor, basex + (int)(17 * f) - gx.MeasureString(units, m_medFont).ToSize().Width / 2, basey + (int)(15 * f));
 
             }
             catch (Exception err)

@@ -125,8 +125,8 @@ namespace ObtaNex
 							m_tmpW = Global.ActiveUser.WeightInKg;
 						}
 
-						m_Weight = double.Parse(((object)dr["Weight"]).ToString());
-						m_BFat = double.Parse(((object)dr["BFat"]).ToString());
+						m_Weight = double.Parse(dr["Weight"].ToString());
+						m_BFat = double.Parse(dr["BFat"].ToString());
 						m_iBFat = Global.ActiveUser.BodyFat; 						
 						m_age = Global.ActiveUser.AGE;
 						m_lastSetVar = DateTime.Today;

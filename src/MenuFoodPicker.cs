@@ -262,8 +262,8 @@ namespace ObtaNex
 					SolidBrush FillMenuButtonBrush = new SolidBrush(Color.FromArgb(250, 246, 197));
 					m_graphics.FillRectangle(FillMenuButtonBrush, Const.MenuButton);
 					m_graphics.DrawRectangle(m_penFrame, Const.MenuButton);
-					m_graphics.DrawString(SelectedMenuItem.MenuName, m_labelFont, m_brushFore, (float)Const.MenuButton.X + 4, (float)Const.MenuButton.Y);
-					m_graphics.DrawString(SelectedMenuItem.Description, m_smallFont, m_brushDisabled, (float)Const.MenuButton.X + 4, (float)Const.MenuButton.Y + 8);
+					m_graphics.DrawString(SelectedMenuItem.MenuName, m_labelFont, m_brushFore, Const.MenuButton.X + 4, Const.MenuButton.Y);
+					m_graphics.DrawString(SelectedMenuItem.Description, m_smallFont, m_brushDisabled, Const.MenuButton.X + 4, Const.MenuButton.Y + 8);
 			
 					//Draw the drop down button
 					Rectangle rcDropDownButton = new Rectangle(Const.MenuButton.X + Const.MenuButton.Width - Const.DropDownButtonSize, Const.MenuButton.Y, Const.DropDownButtonSize, Const.MenuButton.Height);
@@ -273,11 +273,11 @@ namespace ObtaNex
 			
 					//New item button
 					m_graphics.DrawImage(YellowButton, Const.NewMenuButton, 0, 0, YellowButton.Width, YellowButton.Height, GraphicsUnit.Pixel, m_BmpAttributes);
-					m_graphics.DrawString("New", m_labelFont, m_brushFore, Const.NewMenuButton.X + (float)(Const.NewMenuButton.Width - m_graphics.MeasureString("New", m_labelFont).Width) / 2, Const.NewMenuButton.Y + 5);
+					m_graphics.DrawString("New", m_labelFont, m_brushFore, Const.NewMenuButton.X + (Const.NewMenuButton.Width - m_graphics.MeasureString("New", m_labelFont).Width) / 2, Const.NewMenuButton.Y + 5);
 
 					//Edit item Button
 					m_graphics.DrawImage(YellowButton, Const.EditMenuButton, 0, 0, YellowButton.Width, YellowButton.Height, GraphicsUnit.Pixel, m_BmpAttributes);
-					m_graphics.DrawString("Edit", m_labelFont, m_brushFore, Const.EditMenuButton.X + (float)(Const.EditMenuButton.Width - m_graphics.MeasureString("Edit", m_labelFont).Width) / 2, Const.EditMenuButton.Y + 5);
+					m_graphics.DrawString("Edit", m_labelFont, m_brushFore, Const.EditMenuButton.X + (Const.EditMenuButton.Width - m_graphics.MeasureString("Edit", m_labelFont).Width) / 2, Const.EditMenuButton.Y + 5);
 					break;
 
 					//Draw Food Button
@@ -300,7 +300,7 @@ namespace ObtaNex
 						ShortFoodName = ShortFoodName.Substring(0, Const.DescriptionTextLimit) + "...";
 					}
 
-					m_graphics.DrawString(ShortFoodName, m_labelFont, m_brushFore, (float)Const.FoodButton.X + 4, (float)Const.FoodButton.Y);
+					m_graphics.DrawString(ShortFoodName, m_labelFont, m_brushFore, Const.FoodButton.X + 4, Const.FoodButton.Y);
 					
 					string ShortDescription = SelectedFoodItem.Description;
 					if (ShortDescription.Length > Const.DescriptionTextLimit)
@@ -308,7 +308,7 @@ namespace ObtaNex
 						ShortDescription =  ShortDescription.Substring(0, Const.DescriptionTextLimit) + "...";
 					}
 
-					m_graphics.DrawString(ShortDescription, m_smallFont, m_brushDisabled, (float)Const.FoodButton.X + 4, (float)Const.FoodButton.Y + 8);
+					m_graphics.DrawString(ShortDescription, m_smallFont, m_brushDisabled, Const.FoodButton.X + 4, Const.FoodButton.Y + 8);
 					
 					//Draw the drop down button
 					rcDropDownButton = new Rectangle(Const.FoodButton.X + Const.FoodButton.Width - Const.DropDownButtonSize, Const.FoodButton.Y, Const.DropDownButtonSize, Const.FoodButton.Height);
@@ -356,7 +356,7 @@ namespace ObtaNex
 					
 					//New item button
 					m_graphics.DrawImage(OrangeButton, Const.NewFoodButton, 0, 0, OrangeButton.Width, OrangeButton.Height, GraphicsUnit.Pixel, m_BmpAttributes);
-					m_graphics.DrawString("New", m_labelFont, m_brushFore, Const.NewFoodButton.X + (float)(Const.NewFoodButton.Width - m_graphics.MeasureString("New", m_labelFont).Width) / 2, Const.NewFoodButton.Y + 5);
+					m_graphics.DrawString("New", m_labelFont, m_brushFore, Const.NewFoodButton.X + (Const.NewFoodButton.Width - m_graphics.MeasureString("New", m_labelFont).Width) / 2, Const.NewFoodButton.Y + 5);
 
 					m_graphics.DrawRectangle(m_penFrame, Const.FoodButton);
 					break;
@@ -432,7 +432,7 @@ namespace ObtaNex
 						strMeal = strMeal.Substring(0, Const.MealTextLimit) + "...";
 					}
 		
-					m_graphics.DrawString(strMeal, m_smallLabelFont, m_brushFore, (float)Const.MealButton.X + 4, (float)Const.MealButton.Y + 4);
+					m_graphics.DrawString(strMeal, m_smallLabelFont, m_brushFore, Const.MealButton.X + 4, Const.MealButton.Y + 4);
 			
 					//Draw the drop down button
 					rcDropDownButton = new Rectangle(Const.MealButton.X + Const.MealButton.Width - Const.DropDownButtonSize, Const.MealButton.Y, Const.DropDownButtonSize, Const.MealButton.Height);
@@ -443,7 +443,7 @@ namespace ObtaNex
 			
 					//Draw Add Food Item Button
 					m_graphics.DrawImage(RedButton, Const.AddFoodButton, 0, 0, RedButton.Width, RedButton.Height, GraphicsUnit.Pixel, m_BmpAttributes);
-					m_graphics.DrawString("Add", m_labelFont, new SolidBrush(Color.White), Const.AddFoodButton.X + (float)(Const.AddFoodButton.Width - m_graphics.MeasureString("Add", m_labelFont).Width) / 2, Const.AddFoodButton.Y + 5);
+					m_graphics.DrawString("Add", m_labelFont, new SolidBrush(Color.White), Const.AddFoodButton.X + (Const.AddFoodButton.Width - m_graphics.MeasureString("Add", m_labelFont).Width) / 2, Const.AddFoodButton.Y + 5);
 
 					m_qtyBox.Refresh();
 					break;
@@ -467,7 +467,7 @@ namespace ObtaNex
 
 					//Draw Go Search Button
 					m_graphics.DrawImage(MagentaButton, Const.GoSearchButton, 0, 0, MagentaButton.Width, MagentaButton.Height, GraphicsUnit.Pixel, m_BmpAttributes);
-					m_graphics.DrawString("Go!", m_labelFont, new SolidBrush(Color.White), Const.GoSearchButton.X + (float)(Const.GoSearchButton.Width - m_graphics.MeasureString("Go!", m_labelFont).Width) / 2, Const.GoSearchButton.Y + 5);
+					m_graphics.DrawString("Go!", m_labelFont, new SolidBrush(Color.White), Const.GoSearchButton.X + (Const.GoSearchButton.Width - m_graphics.MeasureString("Go!", m_labelFont).Width) / 2, Const.GoSearchButton.Y + 5);
 
 					break;
 			}
